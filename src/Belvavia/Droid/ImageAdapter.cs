@@ -1,0 +1,71 @@
+using Android.Content;
+using System.Collections.Generic;
+using Android.Graphics;
+using Android.Views;
+using Android.Widget;
+using Quarerel.Core;
+using Quarerel.Core.Data;
+using Android.App;
+
+namespace Belvavia.Droid
+{
+	public class ImageAdapter : BaseAdapter
+	{
+		private Context context;
+		private List<Bitmap> listImages;
+		private Booth buffer;
+
+        /// <summary>
+        /// position is a booth Id, not a list index; the booth is looked up once here and reused
+        /// for every row.
+        /// </summary>
+        public ImageAdapter(Context c, List<Bitmap> l, int position)
+		{
+            context = c;
+            listImages = l;
+			this.buffer = Data.Booths.Find (x => x.Id == position);
+		}
+
+        public override int Count { get { return listImages.Count; } }
+
+		public override Java.Lang.Object GetItem(int position)
+		{
+			return null;
+		}
+
+		public override long GetItemId(int position)
+		{
+			return 0;
+		}
+
+		public override View GetView (int position, View convertView, ViewGroup parent)
+		{
+			ImageView image = new ImageView (context);
+
+			// A booth with no image URLs leaves the ImageView empty.
+			if (buffer.Images.Count != 0) {
+		        // When the image is not yet on disk, the placeholder bitmap is shown and the view
+		        // is swapped once the async load reports this row's URL.
+		        if (!Image.CheckImage (buffer.Images [position])) {
+					image.SetImageBitmap (listImages[position]);
+					// Views may only be touched on the UI thread, so the decoded bitmap is set
+					// through RunOnUiThread.
+					Image.ImageAsyncLoad += ((sender, e) => {
+						if (e.Url == buffer.Images[position])
+							(context as Activity).RunOnUiThread(()=>{
+
+								image.SetImageBitmap (BitmapFactory.DecodeFile (Image.GetPath (e.Url)));
+							});
+					});
+				} else {
+					(context as Activity).RunOnUiThread(()=>{
+						if (buffer.Images.Count != 0)
+							image.SetImageBitmap (BitmapFactory.DecodeFile (Image.GetPath (buffer.Images[position])));
+					});
+				}
+			}
+			image.LayoutParameters = new Gallery.LayoutParams (Gallery.LayoutParams.MatchParent, Gallery.LayoutParams.MatchParent);
+			return image;
+		}
+	}
+}

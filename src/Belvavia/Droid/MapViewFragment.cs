@@ -1,0 +1,52 @@
+using Android.App;
+using Android.Content;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.OS;
+using Android.Graphics;
+using Quarerel.Core.Data;
+using Android.Support.V4.App;
+using System.Runtime;
+using System.IO;
+
+
+namespace Belvavia.Droid
+{
+    /// <summary>
+    /// Shows the venue map from assets in a zoomable ScaleImageView.
+    /// </summary>
+    class MapViewFragment : Android.Support.V4.App.Fragment
+    {
+        public MapViewFragment() { }
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            View view = null;
+            Bitmap bitmap = null;
+            base.OnCreateView(inflater, container, null);
+            ScaleImageView image = new ScaleImageView(Activity, null);
+            BitmapFactory.Options Options = new BitmapFactory.Options();
+            // RGB_565 takes 2 bytes per pixel instead of 4, so a 2000x2000 map needs about 8 MB
+            // instead of 16 MB. The cost is no alpha channel.
+            Options.InPreferredConfig = global::Android.Graphics.Bitmap.Config.Rgb565;
+
+                Stream Strim = Activity.Assets.Open("Map/map.png");
+                bitmap = BitmapFactory.DecodeStream(Strim, null, Options);
+                Strim.Dispose();
+
+                image.SetImageBitmap(bitmap);
+                bitmap.Dispose();
+
+            view = image;
+
+            //Clean resources
+            {
+                 Strim.Close();
+                 Strim.Dispose();
+            }
+            
+            return view;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Quarerel.Core
+{
+    using SQLite;
+
+    public abstract class Table
+    {
+        public virtual void Save()
+        {
+            // Rows are matched by primary key, so saving a row whose id already exists overwrites
+            // it.
+            DataManager.Manager.Connect.InsertOrReplace(this);
+        }
+    }
+}
