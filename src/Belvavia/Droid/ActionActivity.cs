@@ -61,7 +61,7 @@ namespace Belvavia.Droid
 
             adapter = new GenericFragmentPagerAdapter(SupportFragmentManager, days, fragments);
 
-            var pager = FindViewById<ViewPager>(Resource.Id.pager);
+            var pager = FindViewById<ViewPager>(Resource.Id.viewPager);
             pager.Adapter = adapter;
 
             // Opens on today's page when it matches both day and month; otherwise the first page

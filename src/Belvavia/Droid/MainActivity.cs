@@ -13,6 +13,7 @@ using Android.Views;
 using RadiusNetworks.IBeaconAndroid;
 using Quarerel.Core;
 using Quarerel.Core.Data;
+using Belvavia.Core;
 
 namespace Belvavia.Droid
 {
@@ -197,10 +198,10 @@ namespace Belvavia.Droid
                 });
             }
 
-            // Beacon notifications replace any shown notification (id 0 after CancelAll) and also
+            // Booth notifications replace any shown notification (id 0 after CancelAll) and also
             // show a toast; both open Participant for the booth. Item must be a Booth, otherwise
             // the cast yields null and Id throws.
-            if (e.Notification.Type == Quarerel.Core.Notification.NotificationType.Beacon)
+            if (e.Notification.Type == Quarerel.Core.Notification.NotificationType.Booth)
             {
                 var resultIntent = new Intent(this, typeof(Participant));
                 resultIntent.PutExtra("IDBooth", (e.Notification.Item as Booth).Id.ToString());

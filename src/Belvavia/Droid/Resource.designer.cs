@@ -23,10 +23,6 @@ namespace Belvavia.Droid
 		
 		public static void UpdateIdValues()
 		{
-			global::SQLite.Resource.String.ApplicationName = global::Belvavia.Droid.Resource.String.ApplicationName;
-			global::SQLite.Resource.String.Hello = global::Belvavia.Droid.Resource.String.Hello;
-			global::Xamarin.InsightsCore.Resource.String.ApplicationName = global::Belvavia.Droid.Resource.String.ApplicationName;
-			global::Xamarin.InsightsCore.Resource.String.Hello = global::Belvavia.Droid.Resource.String.Hello;
 		}
 		
 		public partial class Attribute
@@ -66,6 +62,9 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f020006
 			public const int Antenna3 = 2130837510;
 			
+			// aapt resource value: 0x7f020020
+			public const int booth_st = 2130837536;
+			
 			// aapt resource value: 0x7f020007
 			public const int CheckIcon = 2130837511;
 			
@@ -84,17 +83,41 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f02000c
 			public const int CornerRight = 2130837516;
 			
+			// aapt resource value: 0x7f020021
+			public const int direction = 2130837537;
+			
+			// aapt resource value: 0x7f020022
+			public const int direction2 = 2130837538;
+			
+			// aapt resource value: 0x7f020023
+			public const int direction3 = 2130837539;
+			
+			// aapt resource value: 0x7f020024
+			public const int direction4 = 2130837540;
+			
 			// aapt resource value: 0x7f02000d
 			public const int e = 2130837517;
 			
 			// aapt resource value: 0x7f02000e
 			public const int Ellipse = 2130837518;
 			
+			// aapt resource value: 0x7f020025
+			public const int guide_1 = 2130837541;
+			
+			// aapt resource value: 0x7f020026
+			public const int guide_2 = 2130837542;
+			
+			// aapt resource value: 0x7f020027
+			public const int guide_3 = 2130837543;
+			
 			// aapt resource value: 0x7f02000f
 			public const int ic_splash_logo = 2130837519;
 			
 			// aapt resource value: 0x7f020010
 			public const int icon = 2130837520;
+			
+			// aapt resource value: 0x7f020028
+			public const int iconNotify = 2130837544;
 			
 			// aapt resource value: 0x7f020011
 			public const int image1 = 2130837521;
@@ -166,6 +189,18 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f06000e
 			public const int ActionsContainer = 2131099662;
 			
+			// aapt resource value: 0x7f060046
+			public const int Booth_Title = 2131099718;
+			
+			// aapt resource value: 0x7f060047
+			public const int Booth_distance = 2131099719;
+			
+			// aapt resource value: 0x7f060048
+			public const int Booth_location = 2131099720;
+			
+			// aapt resource value: 0x7f060049
+			public const int ButtonGotIt = 2131099721;
+			
 			// aapt resource value: 0x7f060045
 			public const int Code = 2131099717;
 			
@@ -187,6 +222,9 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f060021
 			public const int First = 2131099681;
 			
+			// aapt resource value: 0x7f06004a
+			public const int FlayOutContainer = 2131099722;
+			
 			// aapt resource value: 0x7f060024
 			public const int FlyOutContainer = 2131099684;
 			
@@ -199,8 +237,14 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f060016
 			public const int Frame = 2131099670;
 			
+			// aapt resource value: 0x7f06004b
+			public const int FrameContainer = 2131099723;
+			
 			// aapt resource value: 0x7f06001f
 			public const int GO = 2131099679;
+			
+			// aapt resource value: 0x7f06004c
+			public const int Guide_Close = 2131099724;
 			
 			// aapt resource value: 0x7f060014
 			public const int Header = 2131099668;
@@ -210,6 +254,12 @@ namespace Belvavia.Droid
 			
 			// aapt resource value: 0x7f060039
 			public const int InfoList = 2131099705;
+			
+			// aapt resource value: 0x7f06004d
+			public const int InfoListItem_Key = 2131099725;
+			
+			// aapt resource value: 0x7f06004e
+			public const int InfoListItem_Value = 2131099726;
 			
 			// aapt resource value: 0x7f060036
 			public const int KeyHead = 2131099702;
@@ -226,6 +276,12 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f06001d
 			public const int Members = 2131099677;
 			
+			// aapt resource value: 0x7f06004f
+			public const int MenuAdapter_Content = 2131099727;
+			
+			// aapt resource value: 0x7f060050
+			public const int MenuAdapter_Path = 2131099728;
+			
 			// aapt resource value: 0x7f060013
 			public const int MenuButton = 2131099667;
 			
@@ -234,6 +290,12 @@ namespace Belvavia.Droid
 			
 			// aapt resource value: 0x7f060003
 			public const int Phone = 2131099651;
+			
+			// aapt resource value: 0x7f060051
+			public const int QuestComponent = 2131099729;
+			
+			// aapt resource value: 0x7f060052
+			public const int QuestList = 2131099730;
 			
 			// aapt resource value: 0x7f060006
 			public const int Scroll = 2131099654;
@@ -247,11 +309,23 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f06003a
 			public const int Stands = 2131099706;
 			
+			// aapt resource value: 0x7f060053
+			public const int TBoothText = 2131099731;
+			
+			// aapt resource value: 0x7f060054
+			public const int TBoothTextForQuest = 2131099732;
+			
 			// aapt resource value: 0x7f060002
 			public const int Tel = 2131099650;
 			
 			// aapt resource value: 0x7f060007
 			public const int BelvaviaPicture = 2131099655;
+			
+			// aapt resource value: 0x7f060055
+			public const int TextForQuestTitle = 2131099733;
+			
+			// aapt resource value: 0x7f060056
+			public const int TextToast = 2131099734;
 			
 			// aapt resource value: 0x7f060017
 			public const int Time = 2131099671;
@@ -261,6 +335,9 @@ namespace Belvavia.Droid
 			
 			// aapt resource value: 0x7f06003d
 			public const int Tip = 2131099709;
+			
+			// aapt resource value: 0x7f060057
+			public const int TipQuest = 2131099735;
 			
 			// aapt resource value: 0x7f060032
 			public const int TitleLayout = 2131099698;
@@ -274,14 +351,26 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f060037
 			public const int ValueHead = 2131099703;
 			
+			// aapt resource value: 0x7f060058
+			public const int aboutDevelopers = 2131099736;
+			
+			// aapt resource value: 0x7f060059
+			public const int booth_location = 2131099737;
+			
 			// aapt resource value: 0x7f060040
 			public const int check = 2131099712;
+			
+			// aapt resource value: 0x7f06005a
+			public const int codeForItemAllCompleted = 2131099738;
 			
 			// aapt resource value: 0x7f060043
 			public const int container = 2131099715;
 			
 			// aapt resource value: 0x7f06003e
 			public const int containerTimer = 2131099710;
+			
+			// aapt resource value: 0x7f06005b
+			public const int desc = 2131099739;
 			
 			// aapt resource value: 0x7f060008
 			public const int dictionarylayout = 2131099656;
@@ -291,6 +380,9 @@ namespace Belvavia.Droid
 			
 			// aapt resource value: 0x7f06001e
 			public const int gallery = 2131099678;
+			
+			// aapt resource value: 0x7f06005c
+			public const int gallery_booth_images = 2131099740;
 			
 			// aapt resource value: 0x7f060034
 			public const int header = 2131099700;
@@ -304,11 +396,20 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f060020
 			public const int imageView1 = 2131099680;
 			
+			// aapt resource value: 0x7f06005d
+			public const int imageViewShowMenu = 2131099741;
+			
 			// aapt resource value: 0x7f060041
 			public const int imagecheck = 2131099713;
 			
+			// aapt resource value: 0x7f06005e
+			public const int left_drawer = 2131099742;
+			
 			// aapt resource value: 0x7f060012
 			public const int linearLayout1 = 2131099666;
+			
+			// aapt resource value: 0x7f06005f
+			public const int linearQuestGuide = 2131099743;
 			
 			// aapt resource value: 0x7f06002e
 			public const int listView1 = 2131099694;
@@ -325,8 +426,20 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f060023
 			public const int marker = 2131099683;
 			
+			// aapt resource value: 0x7f060060
+			public const int member_list_item = 2131099744;
+			
 			// aapt resource value: 0x7f06000c
 			public const int pagerTabStrip = 2131099660;
+			
+			// aapt resource value: 0x7f060061
+			public const int participant_header = 2131099745;
+			
+			// aapt resource value: 0x7f060062
+			public const int participant_header_color = 2131099746;
+			
+			// aapt resource value: 0x7f060063
+			public const int quest_code = 2131099747;
 			
 			// aapt resource value: 0x7f06003b
 			public const int quests = 2131099707;
@@ -340,6 +453,9 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f06000d
 			public const int scroll = 2131099661;
 			
+			// aapt resource value: 0x7f060064
+			public const int speaker_name = 2131099748;
+			
 			// aapt resource value: 0x7f060030
 			public const int text = 2131099696;
 			
@@ -351,6 +467,9 @@ namespace Belvavia.Droid
 			
 			// aapt resource value: 0x7f060044
 			public const int textView2 = 2131099716;
+			
+			// aapt resource value: 0x7f060065
+			public const int textViewCountReference = 2131099749;
 			
 			// aapt resource value: 0x7f060035
 			public const int textcontainer = 2131099701;
@@ -383,6 +502,9 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f030001
 			public const int AboutBelvavia = 2130903041;
 			
+			// aapt resource value: 0x7f03001d
+			public const int AboutBelvavia_Item_Subjects = 2130903069;
+			
 			// aapt resource value: 0x7f030002
 			public const int Actions = 2130903042;
 			
@@ -404,11 +526,17 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f030008
 			public const int Fragment2 = 2130903048;
 			
+			// aapt resource value: 0x7f03001e
+			public const int Guide = 2130903070;
+			
 			// aapt resource value: 0x7f030009
 			public const int GuideForQuest = 2130903049;
 			
 			// aapt resource value: 0x7f03000a
 			public const int ImageFragment = 2130903050;
+			
+			// aapt resource value: 0x7f03001f
+			public const int info_list_item = 2130903071;
 			
 			// aapt resource value: 0x7f03000b
 			public const int InfoDictionaryDataListRow = 2130903051;
@@ -425,6 +553,9 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f03000f
 			public const int MapView = 2130903055;
 			
+			// aapt resource value: 0x7f030020
+			public const int MemberList_Item = 2130903072;
+			
 			// aapt resource value: 0x7f030010
 			public const int MemberListRow = 2130903056;
 			
@@ -440,8 +571,26 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f030014
 			public const int Participant = 2130903060;
 			
+			// aapt resource value: 0x7f030021
+			public const int participant = 2130903073;
+			
 			// aapt resource value: 0x7f030015
 			public const int Quest = 2130903061;
+			
+			// aapt resource value: 0x7f030022
+			public const int quest_fragment_guide_end = 2130903074;
+			
+			// aapt resource value: 0x7f030023
+			public const int quest_fragment_list = 2130903075;
+			
+			// aapt resource value: 0x7f030024
+			public const int quest_list_item = 2130903076;
+			
+			// aapt resource value: 0x7f030025
+			public const int quest_list_item_check = 2130903077;
+			
+			// aapt resource value: 0x7f030026
+			public const int QuestCompleted = 2130903078;
 			
 			// aapt resource value: 0x7f030016
 			public const int QuestPerform = 2130903062;
@@ -458,8 +607,14 @@ namespace Belvavia.Droid
 			// aapt resource value: 0x7f03001a
 			public const int ScrollMap = 2130903066;
 			
+			// aapt resource value: 0x7f030027
+			public const int sliding_menu_item = 2130903079;
+			
 			// aapt resource value: 0x7f03001b
 			public const int Timer = 2130903067;
+			
+			// aapt resource value: 0x7f030028
+			public const int Toast = 2130903080;
 			
 			// aapt resource value: 0x7f03001c
 			public const int Winner = 2130903068;

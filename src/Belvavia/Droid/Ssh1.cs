@@ -16,7 +16,6 @@ using Android.Graphics;
 
 using RestSharp;
 using Android.Graphics.Drawables;
-using Quarerel.Services;
 using A = Android;
 using R = Belvavia.Droid.Resource;
 using Android.Text.Format;

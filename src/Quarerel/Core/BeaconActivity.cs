@@ -215,9 +215,7 @@ namespace Quarerel.Core
 			if (old.Length != SortableActiveBeaconList.Length)
 				return true;
 
-			// The loop stops one short of the end, so with equal lengths only a change in the last
-			// position goes unnoticed.
-			for (int i = 0; i < SortableActiveBeaconList.Length-1; i++) {
+			for (int i = 0; i < SortableActiveBeaconList.Length; i++) {
 				if (SortableActiveBeaconList [i].Id != old [i].Id)
 					return true;
 			}

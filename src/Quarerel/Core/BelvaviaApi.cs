@@ -1,8 +1,5 @@
 using System;
 using RestSharp;
-using Quarerel.Core.Events;
-using Quarerel.Core.Parsers;
-using Quarerel.Core.Utils;
 using Quarerel.Core.Data;
 
 namespace Quarerel.Core {

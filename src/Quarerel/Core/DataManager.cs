@@ -3,10 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using SQLite;
 using RestSharp;
-using Quarerel.Core.Parsers;
-using Quarerel.Core.Utils;
 using Quarerel.Core.Data;
-using Quarerel.Core.Events;
 
 namespace Quarerel.Core
 {

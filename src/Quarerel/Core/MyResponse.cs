@@ -188,5 +188,22 @@ namespace Quarerel.Core
                 throw new NotImplementedException();
             }
         }
+
+        bool IRestResponse.IsSuccessful
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        Version IRestResponse.ProtocolVersion
+        {
+            get
+            {
+                throw new NotImplementedException();
+            }
+            set
+            {
+                throw new NotImplementedException();
+            }
+        }
     }
 }

@@ -78,7 +78,7 @@ namespace Quarerel.Core
 	            }
 
             req.AddParameter("neightbors",
-                             new RestSharp.Serializers.JsonSerializer().Serialize(neig));
+                             new RestSharp.Serialization.Json.JsonSerializer().Serialize(neig));
             req.RequestFormat = DataFormat.Json;
             req.Timeout = 5000;
             var re = client.Execute<StatResponse>(req);

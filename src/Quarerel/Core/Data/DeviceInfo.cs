@@ -46,7 +46,7 @@ namespace Quarerel.Core.Data
 			} else {
 				// Codes exist only in the JSON column, so they are rebuilt on every load.
 				var r = new MyResponse(currentDevice.SerialazeCodes);
-				currentDevice.Codes = new RestSharp.Deserializers.JsonDeserializer().Deserialize<List<CodeObject>>(r);
+				currentDevice.Codes = new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<List<CodeObject>>(r);
 			}
 
             return currentDevice;
@@ -55,7 +55,7 @@ namespace Quarerel.Core.Data
 		public override void Save(){
 			// Codes are serialized before saving because the list itself is marked Ignore and not
 			// stored.
-			this.SerialazeCodes = new RestSharp.Serializers.JsonSerializer().Serialize (this.Codes);
+			this.SerialazeCodes = new RestSharp.Serialization.Json.JsonSerializer().Serialize (this.Codes);
 			base.Save ();
 		}
 

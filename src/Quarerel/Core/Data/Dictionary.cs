@@ -5,6 +5,7 @@ namespace Quarerel.Core.Data
     using Android.Util;
     using RestSharp;
     using RestSharp.Deserializers;
+    using RestSharp.Serialization.Json;
     using SQLite;
     using System;
     using System.Collections.Generic;
@@ -76,6 +77,7 @@ namespace Quarerel.Core.Data
                 {
                     Data = new JsonDeserializer().Deserialize<Dictionary>(new MyResponse(json));
                     checkUpadte(Data);
+                    SaveAllData();
                     // On first start date must be given, or Value throws. It becomes the timestamp
                     // sent to the server, so only changes after it are fetched.
                     DataManager.MainInfo.CheckTime = date.Value;

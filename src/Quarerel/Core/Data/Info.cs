@@ -2,6 +2,7 @@ namespace Quarerel.Core.Data
 {
     using RestSharp.Deserializers;
     using RestSharp.Serializers;
+    using RestSharp.Serialization.Json;
     using SQLite;
     using System.Collections.Generic;
 
