@@ -283,6 +283,7 @@ namespace Quarerel.Core
 						var t = SortableActiveBeaconList[f];
 						SortableActiveBeaconList[f] = SortableActiveBeaconList[i];
 						SortableActiveBeaconList [i] = t;
+						p = p2;
 					}
 				}
 			}
