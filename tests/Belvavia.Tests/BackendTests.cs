@@ -45,10 +45,10 @@ namespace Belvavia.Tests
             phone.Do("item left_drawer 3");
             phone.Do("tap Guide_Close");
             phone.Beacons((1, 0.5));
-            phone.Do("wait 3.5");
+            phone.Until("direction2.png");
             phone.Do("item QuestList 0");
             phone.Do("tap ButtonGotIt");
-            string completed = phone.Do("wait 6");
+            string completed = phone.Until("#codeForItemAllCompleted");
             Assert.StartsWith("[QuestPerform]", completed);
             string code = Regex.Match(completed, "#codeForItemAllCompleted Button \" +(.+?) +\"").Groups[1].Value;
             Assert.NotEmpty(code);
@@ -66,12 +66,14 @@ namespace Belvavia.Tests
             int port = Run.FreePort();
             using var phone = new Phone(null, port);
             phone.Beacons((3, 0.5));
-            phone.Do("wait 4");
+            for (int i = 0; i < 30 && !phone.Output.Contains("bg update one"); i++)
+                phone.Do("wait 0.5");
             using var backend = new Backend(null, port);
             phone.Beacons((3, 3.0), (2, 0.5));
-            phone.Do("wait 4");
-            string log = backend.Output;
-            var reports = Regex.Matches(log, "POST node.stats.example/ 200 uuid=7e57ab1e0d15c0de api_beacon_id=(\\d) .* neightbors=(.*)");
+            string report = "POST node.stats.example/ 200 uuid=7e57ab1e0d15c0de api_beacon_id=(\\d) .* neightbors=(.*)";
+            for (int i = 0; i < 30 && Regex.Matches(backend.Output, report).Count < 2; i++)
+                phone.Do("wait 0.5");
+            var reports = Regex.Matches(backend.Output, report);
             Assert.Equal(2, reports.Count);
             Assert.Equal("2", reports[0].Groups[1].Value);
             Assert.Equal("[{\"api_beacon_id\":3,\"accuracy\":3}]", reports[0].Groups[2].Value);
@@ -85,7 +87,7 @@ namespace Belvavia.Tests
             using var phone = new Phone(null, backend.Port);
             phone.Do("item left_drawer 0");
             Assert.Contains("0: ImageView booth_st.png 400x300", phone.Do("item Members 0"));
-            string loaded = phone.Do("wait 2");
+            string loaded = phone.Until("booth1b.png");
             Assert.Contains("0: ImageView booth1.png 640x480", loaded);
             Assert.Contains("1: ImageView booth1b.png 640x480", loaded);
             phone.Do("back");

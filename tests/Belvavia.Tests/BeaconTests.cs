@@ -17,7 +17,7 @@ namespace Belvavia.Tests
             using var phone = new Phone();
             phone.Do("item left_drawer 0");
             phone.Beacons((3, 0.5), (2, 3.0));
-            string screen = phone.Do("wait 5");
+            string screen = phone.Until("direction3.png");
             Assert.Matches("0: #member_list_item LinearLayout" + string.Format(Row, "direction2.png", "Космос рядом"), screen);
             Assert.Matches("1: #member_list_item LinearLayout" + string.Format(Row, "direction3.png", "Умный дом"), screen);
             Assert.Matches("2: #member_list_item LinearLayout\\s+#Booth_distance ImageView\\s+LinearLayout\\s+#Booth_Title TextView \"Роботы Севера\"", screen);
@@ -30,7 +30,7 @@ namespace Belvavia.Tests
             phone.Do("item left_drawer 3");
             phone.Do("tap Guide_Close");
             phone.Beacons((3, 20));
-            Assert.Matches("0: LinearLayout" + string.Format(Row, "direction4.png", "Поймайте спутник"), phone.Do("wait 5"));
+            Assert.Matches("0: LinearLayout" + string.Format(Row, "direction4.png", "Поймайте спутник"), phone.Until("direction4.png"));
         }
 
         [Fact]
@@ -41,16 +41,16 @@ namespace Belvavia.Tests
             phone.Do("tap Guide_Close");
             phone.Do("item QuestList 0");
             phone.Do("tap ButtonGotIt");
-            string failed = phone.Do("wait 6");
+            string failed = phone.Until("ЗАКРЫТЬ!");
             Assert.Contains("#TipQuest TextView \"Нет. Продолжайте искать\"", failed);
             Assert.Contains("#ButtonGotIt Button \"ЗАКРЫТЬ!\"", failed);
             Assert.Contains("\"Посещено 0 из 3 стендов \"", phone.Do("tap ButtonGotIt"));
 
             phone.Beacons((1, 0.5));
-            phone.Do("wait 3.5");
+            phone.Until("direction2.png");
             phone.Do("item QuestList 0");
             phone.Do("tap ButtonGotIt");
-            Assert.Contains("#TipQuest TextView \"Задание успешно выполнено\"", phone.Do("wait 6"));
+            Assert.Contains("#TipQuest TextView \"Задание успешно выполнено\"", phone.Until("ЗАКРЫТЬ!"));
             string quest = phone.Do("tap ButtonGotIt");
             Assert.StartsWith("[MainActivity]", quest);
             Assert.Contains("\"Посещено 1 из 3 стендов \"", quest);
@@ -63,8 +63,7 @@ namespace Belvavia.Tests
             using var phone = new Phone();
             phone.Do("item left_drawer 0");
             phone.Beacons((3, 0.5));
-            string screen = phone.Do("wait 5");
-            Assert.Contains("notification: Belvavia-2015: ", screen);
+            string screen = phone.Until("notification: Belvavia-2015: ");
             Assert.Contains("КОСМОС РЯДОМ", screen.Substring(screen.IndexOf("notification:")));
             Assert.Contains("#TextToast TextView", screen);
             string booth = phone.Do("notification");
@@ -83,7 +82,7 @@ namespace Belvavia.Tests
             using var phone = new Phone(null, backend.Port);
             phone.Do("item left_drawer 4");
             phone.Beacons((4, 0.5));
-            string screen = phone.Do("wait 5");
+            string screen = phone.Until("#TextToast");
             Assert.Matches("#TextToast TextView \"[^\"]*Открытие", screen);
             Assert.DoesNotContain("notification:", screen);
             string events = phone.Do("tap TextToast");

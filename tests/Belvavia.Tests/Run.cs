@@ -144,6 +144,16 @@ namespace Belvavia.Tests
         }
 
         /// <summary>
+        /// Lets time pass, half a second a step, until the screen shows the text (15 s at most).
+        /// </summary>
+        public string Until(string text)
+        {
+            for (int i = 0; i < 30 && !Screen.Contains(text); i++)
+                Do("wait 0.5");
+            return Screen;
+        }
+
+        /// <summary>
         /// Sets the beacons in the air by minor (major 1 of the data's UUID) and accuracy.
         /// </summary>
         public string Beacons(params (int Minor, double Accuracy)[] beacons)
