@@ -73,7 +73,7 @@ namespace RadiusNetworks.IBeaconAndroid
         private Region rangingRegion;
         private Region monitoringRegion;
         private bool inside;
-        private Timer radio;
+        private bool bound;
 
         public static IBeaconManager GetInstanceForApplication(Context context)
         {
@@ -83,13 +83,19 @@ namespace RadiusNetworks.IBeaconAndroid
         public void Bind(IBeaconConsumer consumer)
         {
             Device.Post(consumer.OnIBeaconServiceConnect);
-            radio = radio ?? new Timer(_ => Scan(), null, 1000, 1000);
+            if (bound)
+                return;
+            bound = true;
+            new Thread(() =>
+            {
+                for (Thread.Sleep(1000); bound; Thread.Sleep(1000))
+                    Scan();
+            }) { IsBackground = true, Name = "Radio" }.Start();
         }
 
         public void UnBind(IBeaconConsumer consumer)
         {
-            radio?.Dispose();
-            radio = null;
+            bound = false;
         }
 
         public void SetRangeNotifier(IRangeNotifier notifier)

@@ -206,7 +206,7 @@ namespace Android.Stub
                 var below = Top;
                 if (below != null && below.Resumed)
                     below.Pause();
-                if (below != null && below.GetType().GetCustomAttribute<ActivityAttribute>().NoHistory)
+                if (below != null && below.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true)
                 {
                     stack.Remove(below);
                     below.Destroy();
