@@ -47,13 +47,11 @@ namespace RadiusNetworks.IBeaconAndroid
     {
         public Region(string uniqueId, string proximityUuid, int? major, int? minor)
         {
-            UniqueId = uniqueId;
             ProximityUuid = proximityUuid;
             Major = major;
             Minor = minor;
         }
 
-        public string UniqueId { get; private set; }
         public string ProximityUuid { get; private set; }
         public int? Major { get; private set; }
         public int? Minor { get; private set; }

@@ -65,7 +65,6 @@ namespace Android.Content
 
         internal readonly string Action;
         internal readonly Type Activity;
-        internal ActivityFlags Flags;
         private Android.Net.Uri data;
         private string type;
         private readonly Dictionary<string, object> extras = new Dictionary<string, object>();
@@ -117,7 +116,6 @@ namespace Android.Content
 
         public Intent AddFlags(ActivityFlags flags)
         {
-            Flags |= flags;
             return this;
         }
 

@@ -73,7 +73,6 @@ namespace Android.Graphics
 
         public enum Config
         {
-            Argb8888,
             Rgb565,
         }
     }
