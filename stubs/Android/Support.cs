@@ -33,6 +33,10 @@ namespace Android.Support.V4.App
         {
         }
 
+        public virtual void OnDestroyView()
+        {
+        }
+
         public void StartActivity(Intent intent)
         {
             Activity.StartActivity(intent);
@@ -66,6 +70,16 @@ namespace Android.Support.V4.App
             base.OnResume();
             foreach (var fragment in SupportFragmentManager.Added.Values.ToList())
                 fragment.OnResume();
+        }
+
+        /// <summary>
+        /// The fragments' views go with the activity.
+        /// </summary>
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            foreach (var fragment in SupportFragmentManager.Added.Values.ToList())
+                fragment.OnDestroyView();
         }
     }
 
@@ -113,7 +127,10 @@ namespace Android.Support.V4.App
                 var container = (ViewGroup)manager.Host.FindViewById(containerViewId);
                 Fragment old;
                 if (manager.Added.TryGetValue(containerViewId, out old) && old.View != null)
+                {
                     container.RemoveView(old.View);
+                    old.OnDestroyView();
+                }
                 manager.Added[containerViewId] = fragment;
                 fragment.Show(manager.Host, container);
             });

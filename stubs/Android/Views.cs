@@ -125,6 +125,7 @@ namespace Android.Views
         public class LayoutParams
         {
             public const int MatchParent = -1;
+            public const int WrapContent = -2;
 
             public LayoutParams(int width, int height)
             {
@@ -375,7 +376,17 @@ namespace Android.Widget
         }
     }
 
-    public class ListView : AdapterView
+    public class AbsListView : AdapterView
+    {
+        public AbsListView(Context context, IAttributeSet attrs = null) : base(context, attrs) { }
+
+        public new class LayoutParams : ViewGroup.LayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+        }
+    }
+
+    public class ListView : AbsListView
     {
         public ListView(Context context, IAttributeSet attrs = null) : base(context, attrs) { }
     }

@@ -48,7 +48,7 @@ namespace Belvavia.Droid
 
 			TextView text = view.FindViewById<TextView> (Resource.Id.desc);
 			text.SetTextKeepState (c.Value);
-            view.LayoutParameters = new RelativeLayout.LayoutParams(RelativeLayout.LayoutParams.MatchParent, text.Height);
+            view.LayoutParameters = new AbsListView.LayoutParams(AbsListView.LayoutParams.MatchParent, AbsListView.LayoutParams.WrapContent);
 			return view;
 		}
 	}

@@ -40,9 +40,9 @@ namespace Belvavia.Droid
                 days.Add(new DayMonth(e.TimeStart.Day, e.TimeStart.Month, e.TimeStart.Month));
             }
 
-            // Keeps the first entry per day number only; the same day number in two months
-            // collapses into one page.
-            days = days.GroupBy(c => c.Day, (key, c) => c.FirstOrDefault()).ToList();
+            // Keeps the first entry per day of a month, so the same day number in two months
+            // gives two pages.
+            days = days.GroupBy(c => new { c.Day, c.NumberMonth }, (key, c) => c.FirstOrDefault()).ToList();
 
             var rooms = Dictionary.Data.Rooms;
 
@@ -53,8 +53,8 @@ namespace Belvavia.Droid
 
             foreach (var day in days)
             {
-                // Events are filtered by day number alone, matching the grouping above.
-                List<Event> Events1 = Events.Where(o => o.TimeStart.Day == day.Day).ToList();
+                // Events are filtered by day and month, matching the grouping above.
+                List<Event> Events1 = Events.Where(o => o.TimeStart.Day == day.Day && o.TimeStart.Month == day.NumberMonth).ToList();
                 fragments[i] = new FragmentEventsList(Events1, rooms);
                 i++;
             }

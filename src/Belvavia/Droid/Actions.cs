@@ -41,8 +41,8 @@ namespace Belvavia.Droid
             View view = inflater.Inflate(Resource.Layout.Actions, container, false);
 
 
-            // One DayMonth per event, then only the first entry for each day number is kept. Pages
-            // follow the order in which days first appear in Dictionary.Data.Events.
+            // One DayMonth per event, then only the first entry for each day of a month is kept.
+            // Pages follow the order in which days first appear in Dictionary.Data.Events.
             List<DayMonth> DaysInRow = new List<DayMonth>();
             foreach (Quarerel.Core.Data.Event item in Dictionary.Data.Events)
             {
@@ -51,7 +51,7 @@ namespace Belvavia.Droid
                 DaysInRow.Add(new DayMonth(item.TimeStart.Day, item.TimeStart.Month, item.TimeStart.Month));
             }
 
-            DaysInRow = DaysInRow.GroupBy(c => c.Day).Select(c => c.FirstOrDefault()).ToList();
+            DaysInRow = DaysInRow.GroupBy(c => new { c.Day, c.NumberMonth }).Select(c => c.FirstOrDefault()).ToList();
 
             var rooms = Dictionary.Data.Rooms;
             var events = Dictionary.Data.Events;
@@ -63,7 +63,7 @@ namespace Belvavia.Droid
             int position = 0;
             foreach (DayMonth day in DaysInRow)
             {
-                var eventsInDay = events.Where(o => o.TimeStart.Day == day.Day).ToList();
+                var eventsInDay = events.Where(o => o.TimeStart.Day == day.Day && o.TimeStart.Month == day.NumberMonth).ToList();
                 listOfFragmentsEventsInRow[position] = new FragmentEventsList(eventsInDay, rooms);
                 position++;
             }
@@ -99,6 +99,13 @@ namespace Belvavia.Droid
     {
         private List<Quarerel.Core.Data.Event> eventsInDay = new List<Quarerel.Core.Data.Event>();
         private List<Quarerel.Core.Data.Room> rooms = new List<Quarerel.Core.Data.Room>();
+
+        /// <summary>
+        /// Android recreates a fragment through its empty constructor; the page is then empty.
+        /// </summary>
+        public FragmentEventsList()
+        {
+        }
 
         public FragmentEventsList(List<Quarerel.Core.Data.Event> _eventsInDay, List<Quarerel.Core.Data.Room> _rooms)
         {

@@ -1,3 +1,4 @@
+using System;
 using Android.Content;
 using System.Collections.Generic;
 using Android.Graphics;
@@ -49,14 +50,18 @@ namespace Belvavia.Droid
 		        if (!Image.CheckImage (buffer.Images [position])) {
 					image.SetImageBitmap (listImages[position]);
 					// Views may only be touched on the UI thread, so the decoded bitmap is set
-					// through RunOnUiThread.
-					Image.ImageAsyncLoad += ((sender, e) => {
-						if (e.Url == buffer.Images[position])
+					// through RunOnUiThread. The handler removes itself once its image has come.
+					EventHandler<ImageLoadAsyncArgs> loaded = null;
+					loaded = ((sender, e) => {
+						if (e.Url == buffer.Images[position]) {
+							Image.ImageAsyncLoad -= loaded;
 							(context as Activity).RunOnUiThread(()=>{
 
 								image.SetImageBitmap (BitmapFactory.DecodeFile (Image.GetPath (e.Url)));
 							});
+						}
 					});
+					Image.ImageAsyncLoad += loaded;
 				} else {
 					(context as Activity).RunOnUiThread(()=>{
 						if (buffer.Images.Count != 0)

@@ -160,8 +160,8 @@ namespace Belvavia.Droid
             _monitorNotifier.ExitRegionComplete += ExitedRegion;
             _rangeNotifier.DidRangeBeaconsInRegionComplete += RangingBeaconsInRegion;
 
-            // Removing before adding keeps a single subscription to the static event when the
-            // activity is recreated.
+            // Removing before adding keeps this activity to a single subscription to the static
+            // event; OnDestroy removes it.
             Quarerel.Core.Notification.Up -= PushNotification;
             Quarerel.Core.Notification.Up += PushNotification;
         }
@@ -470,6 +470,7 @@ namespace Belvavia.Droid
             _monitorNotifier.EnterRegionComplete -= EnteredRegion;
             _monitorNotifier.ExitRegionComplete -= ExitedRegion;
             _rangeNotifier.DidRangeBeaconsInRegionComplete -= RangingBeaconsInRegion;
+            Quarerel.Core.Notification.Up -= PushNotification;
 
             _iBeaconManager.StopMonitoringBeaconsInRegion(_monitoringRegion);
             _iBeaconManager.StopRangingBeaconsInRegion(_rangingRegion);

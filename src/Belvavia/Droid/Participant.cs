@@ -44,8 +44,8 @@ namespace Belvavia.Droid
             {
                 Intent map = new Intent(this, typeof(MapView));
 
-                this.StartActivity(map);
                 map.AddFlags(ActivityFlags.SingleTop);
+                this.StartActivity(map);
             };
 		    // Convert.ToInt32 gives 0 for a missing extra and throws on non-numeric text.
 		    int IDBooth = Convert.ToInt32(Intent.GetStringExtra("IDBooth"));

@@ -24,6 +24,7 @@ namespace Belvavia.Droid
         private TextView statusQuest;
         private View view;
         int counter;
+        private EventHandler<BeaconsEventArgs> reorder;
 
         public Quest() {}
         private void UpdateList()
@@ -69,38 +70,42 @@ namespace Belvavia.Droid
                     StartActivity(uimapactivity);
                 });
                 // Beacon reordering is subscribed only if the list was not touched and the menu
-                // was closed when the view was created.
+                // was closed when the view was created; OnDestroyView unsubscribes it.
                 if (Data.Touched == false) {
                 if (LeftMenuInit.menu.opened == false)
                 {
-                    BeaconActivity.Events.ChangeActiveBeaconList += ((sender, e) =>
+                    BeaconActivity.Events.ChangeActiveBeaconList += reorder = ((sender, e) =>
                     {
-                        // Any failure while reordering is swallowed, leaving the previous order.
-                        try
+                        // The work runs on the UI thread, where the list is drawn and read.
+                        Activity.RunOnUiThread(() =>
                         {
-                        // Beacons are walked in reverse and each match is moved to the top, so the
-                        // first beacon in e.Beacons ends up first. Example: A, B, C is processed
-                        // as C, B, A, leaving A, B, C at the top.
-                        var tmpLoc = e.Beacons.Reverse();
-				                        foreach (Beacon beacon in tmpLoc)
-                        {
-                            QuestItem tmpfind = (Quests.Adapter as QuestAdapter).items.ToList().Find(beaconid => beaconid.BeaconId == beacon.Id);
-                            if (tmpfind != null)
+                            // Any failure while reordering is swallowed, leaving the previous order.
+                            try
                             {
-                                (Quests.Adapter as QuestAdapter).items.Remove(tmpfind);
-                                (Quests.Adapter as QuestAdapter).items.Insert(0, tmpfind);
+                            // Beacons are walked in reverse and each match is moved to the top, so the
+                            // first beacon in e.Beacons ends up first. Example: A, B, C is processed
+                            // as C, B, A, leaving A, B, C at the top.
+                            var tmpLoc = e.Beacons.Reverse();
+                            foreach (Beacon beacon in tmpLoc)
+                            {
+                                QuestItem tmpfind = (Quests.Adapter as QuestAdapter).items.ToList().Find(beaconid => beaconid.BeaconId == beacon.Id);
+                                if (tmpfind != null)
+                                {
+                                    (Quests.Adapter as QuestAdapter).items.Remove(tmpfind);
+                                    (Quests.Adapter as QuestAdapter).items.Insert(0, tmpfind);
+                                }
+                                else continue;
                             }
-                            else continue;
-                        }
-				            // Rechecked when the event fires, since either state may have changed
-				            // since subscribing.
-				            if (Data.Touched == false && LeftMenuInit.menu.opened == false) {
-				                Activity.RunOnUiThread (() => {
-				                (Quests.Adapter as QuestAdapter).NotifyDataSetChanged ();
-				            });
-				                }
-                        }
-                        catch { }
+                            // Rechecked when the event fires, since either state may have changed
+                            // since subscribing.
+                            if (Data.Touched == false && LeftMenuInit.menu.opened == false) {
+                                Activity.RunOnUiThread (() => {
+                                    (Quests.Adapter as QuestAdapter).NotifyDataSetChanged ();
+                                });
+                            }
+                            }
+                            catch { }
+                        });
                     });
                 }
                 }
@@ -135,6 +140,11 @@ namespace Belvavia.Droid
             }
             base.OnResume();
         }
-        
+
+        public override void OnDestroyView()
+        {
+            BeaconActivity.Events.ChangeActiveBeaconList -= reorder;
+            base.OnDestroyView();
+        }
     }
 }

@@ -30,6 +30,8 @@ namespace Belvavia.Droid
     /// </summary>
     class Ssh1 : Android.Support.V4.App.Fragment
     {
+        private EventHandler<BeaconsEventArgs> reorder;
+
         public Ssh1() { }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -44,36 +46,41 @@ namespace Belvavia.Droid
 
             // The reorder handler is subscribed only if Data.Touched is false and the left menu is
             // closed when the view is built. Both are checked again before each refresh.
+            // OnDestroyView unsubscribes it.
             if (!Data.Touched && !LeftMenuInit.menu.opened)
             {
-                BeaconActivity.Events.ChangeActiveBeaconList += (sender, e) =>
+                BeaconActivity.Events.ChangeActiveBeaconList += reorder = (sender, e) =>
                 {
-                    try
+                    // The work runs on the UI thread, where the list is drawn and read.
+                    Activity.RunOnUiThread(() =>
                     {
-                        MembersListAdapter membersAdapter = Members.Adapter as MembersListAdapter;
-                        // Beacons are walked in reverse and each match is inserted at index 0. The
-                        // booth for the first beacon in e.Beacons therefore ends on top.
-                        foreach (var beacon in ((IEnumerable<Quarerel.Core.Data.Beacon>)e.Beacons).Reverse())
+                        try
                         {
-                            // The first booth whose BeaconIds contain the beacon is moved. Beacons
-                            // with no booth leave the list unchanged.
-                            Quarerel.Core.Data.Booth booth = membersAdapter.items.ToList().Find(b => b.BeaconIds.Contains(beacon.Id));
-                            if (booth != null)
+                            MembersListAdapter membersAdapter = Members.Adapter as MembersListAdapter;
+                            // Beacons are walked in reverse and each match is inserted at index 0. The
+                            // booth for the first beacon in e.Beacons therefore ends on top.
+                            foreach (var beacon in ((IEnumerable<Quarerel.Core.Data.Beacon>)e.Beacons).Reverse())
                             {
-                                membersAdapter.items.Remove(booth);
-                                membersAdapter.items.Insert(0, booth);
+                                // The first booth whose BeaconIds contain the beacon is moved. Beacons
+                                // with no booth leave the list unchanged.
+                                Quarerel.Core.Data.Booth booth = membersAdapter.items.ToList().Find(b => b.BeaconIds.Contains(beacon.Id));
+                                if (booth != null)
+                                {
+                                    membersAdapter.items.Remove(booth);
+                                    membersAdapter.items.Insert(0, booth);
+                                }
+                            }
+                            if (!Data.Touched && !LeftMenuInit.menu.opened)
+                            {
+                                // Adapter notifications must run on the UI thread, and this event may
+                                // arrive from another thread.
+                                Activity.RunOnUiThread(() => membersAdapter.NotifyDataSetChanged());
                             }
                         }
-                        if (!Data.Touched && !LeftMenuInit.menu.opened)
+                        catch
                         {
-                            // Adapter notifications must run on the UI thread, and this event may
-                            // arrive from another thread.
-                            Activity.RunOnUiThread(() => membersAdapter.NotifyDataSetChanged());
                         }
-                    }
-                    catch
-                    {
-                    }
+                    });
                 };
             }
 
@@ -84,6 +91,12 @@ namespace Belvavia.Droid
                 StartActivity(mIntent);
             };
             return view;
+        }
+
+        public override void OnDestroyView()
+        {
+            BeaconActivity.Events.ChangeActiveBeaconList -= reorder;
+            base.OnDestroyView();
         }
     }
 }

@@ -16,9 +16,7 @@ namespace Quarerel.Core
 
         public virtual void OnQuestComplete(QuestEventArgs e)
         {
-            EventHandler<QuestEventArgs> handler = QuestItemComplete;
-            if (handler != null)
-                handler(this, e);
+            OnQuestComplete(new QuestCompleteEventArgs(e.QuestId));
         }
         public virtual void OnQuestItemComplete(QuestEventArgs e)
         {

@@ -44,6 +44,11 @@ namespace Quarerel.Core
 		public static System.Timers.Timer Timer;
 		private static bool update = false;
 		private static List<Data.Beacon[]> BufList = new List<Data.Beacon[]>();
+		/// <summary>
+		/// The timer's pass and a scan run on different threads; each holds this lock while it
+		/// changes the lists.
+		/// </summary>
+		private static readonly object passLock = new object();
 
         /// <summary>
         /// Handlers can only be attached before this runs, so in practice it fires nothing unless
@@ -63,27 +68,28 @@ namespace Quarerel.Core
 			// silent still leaves the list.
 			Timer = new System.Timers.Timer(60000);
 			Timer.Elapsed += (sender, e) => {
-				// The flag makes SetData queue incoming scans in BufList instead of mutating the
-				// lists while this pass runs.
-				update = true;
-				// The snapshot of the previous order is what Check compares against to decide
-				// which events fire.
-				var _tmp = new Data.Beacon[0]; 
-				if (SortableActiveBeaconList != null) {
-					_tmp = new Data.Beacon[SortableActiveBeaconList.Length];
-					SortableActiveBeaconList.CopyTo (_tmp, 0);
-				}
-				foreach (var item in _tmp) {
-					// The indexer throws KeyNotFoundException for a key missing from AvalibleList;
-					// every active beacon was added there first by setAvalible.
-					if( AvalibleList[item]!=null && AvalibleList[item].LastUpdate.AddMinutes(1) < DateTime.Now)
-					{
-						ActiveBeaconList.Remove(item);
+				// A scan that arrives while this pass runs waits for the lock.
+				lock (passLock) {
+					update = true;
+					// The snapshot of the previous order is what Check compares against to decide
+					// which events fire.
+					var _tmp = new Data.Beacon[0]; 
+					if (SortableActiveBeaconList != null) {
+						_tmp = new Data.Beacon[SortableActiveBeaconList.Length];
+						SortableActiveBeaconList.CopyTo (_tmp, 0);
 					}
+					foreach (var item in _tmp) {
+						// The indexer throws KeyNotFoundException for a key missing from AvalibleList;
+						// every active beacon was added there first by setAvalible.
+						if( AvalibleList[item]!=null && AvalibleList[item].LastUpdate.AddMinutes(1) < DateTime.Now)
+						{
+							ActiveBeaconList.Remove(item);
+						}
+					}
+					setSortableArray();
+					Check(_tmp);
+					update=false;
 				}
-				setSortableArray();
-				Check(_tmp);
-				update=false;
 			};
 			Timer.Start ();
 		}
@@ -134,16 +140,18 @@ namespace Quarerel.Core
 		public static void UnsetDataBackground(Data.Beacon Beacon){
 			if (Beacon == null)
 				return;
-			var _tmp = new Data.Beacon[0];
-			if (SortableActiveBeaconList != null) {
-				_tmp = new Data.Beacon[SortableActiveBeaconList.Length];
-				SortableActiveBeaconList.CopyTo (_tmp, 0);
-			}
+			lock (passLock) {
+				var _tmp = new Data.Beacon[0];
+				if (SortableActiveBeaconList != null) {
+					_tmp = new Data.Beacon[SortableActiveBeaconList.Length];
+					SortableActiveBeaconList.CopyTo (_tmp, 0);
+				}
 
-			if (ActiveBeaconList.ContainsKey (Beacon)) {
-				ActiveBeaconList.Remove(Beacon);
-				setSortableArray();
-				Check(_tmp);
+				if (ActiveBeaconList.ContainsKey (Beacon)) {
+					ActiveBeaconList.Remove(Beacon);
+					setSortableArray();
+					Check(_tmp);
+				}
 			}
 		}
 
@@ -155,37 +163,38 @@ namespace Quarerel.Core
 			// does that.
 			if (array.Length == 0)
 				return;
-			// Scans arriving while a pass runs are stored in BufList rather than processed.
-			if (update) {
-				BufList.Add (array);
-				return;
-			} else {
-				update = true;
-			}
+			// A scan waits while the timer's pass holds the lock.
+			lock (passLock) {
+				if (update) {
+					BufList.Add (array);
+					return;
+				} else {
+					update = true;
+				}
 				
 			
-			var _tmp = new Data.Beacon[0]; 
-			if (SortableActiveBeaconList != null) {
-				_tmp = new Data.Beacon[SortableActiveBeaconList.Length];
-				SortableActiveBeaconList.CopyTo (_tmp, 0);
-			}
-			foreach (var item in array) {
-				if (array != null) {
-					setAvalible(item);
+				var _tmp = new Data.Beacon[0]; 
+				if (SortableActiveBeaconList != null) {
+					_tmp = new Data.Beacon[SortableActiveBeaconList.Length];
+					SortableActiveBeaconList.CopyTo (_tmp, 0);
 				}
-            }
-			setSortableArray ();
-			Check(_tmp);
-			Events.OnChangeSortable(new BeaconsEventArgs( SortableActiveBeaconList));
-			Console.WriteLine ("=====");
-			foreach (var item in SortableActiveBeaconList) {
-				// The format places Minor before Accuracy even though the arguments are listed the
-				// other way round.
-				Console.WriteLine ("{0}-{2}-{1}-{3}", item.Id, item.Accuracy, item.Minor, ActiveBeaconList[item]);
+				foreach (var item in array) {
+					if (array != null) {
+						setAvalible(item);
+					}
+                }
+				setSortableArray ();
+				Check(_tmp);
+				Events.OnChangeSortable(new BeaconsEventArgs( SortableActiveBeaconList));
+				Console.WriteLine ("=====");
+				foreach (var item in SortableActiveBeaconList) {
+					// The format places Minor before Accuracy even though the arguments are listed the
+					// other way round.
+					Console.WriteLine ("{0}-{2}-{1}-{3}", item.Id, item.Accuracy, item.Minor, ActiveBeaconList[item]);
+				}
+
+				update = false;
 			}
-
-			update = false;
-
 		}
 
 		public static BeaconEventArgs GetBeaconEventArgs()
@@ -266,27 +275,29 @@ namespace Quarerel.Core
 
 		/// <summary>
 		/// Selection-style sort ascending by stored accuracy: for values 2.0, 0.5, 1.0 the result
-		/// is 0.5, 1.0, 2.0.
+		/// is 0.5, 1.0, 2.0. The array is sorted before it replaces the old one, so readers on other
+		/// threads never see it half built.
 		/// </summary>
 		private static void setSortableArray(){
-			SortableActiveBeaconList = new Data.Beacon[ActiveBeaconList.Count];
+			var sortable = new Data.Beacon[ActiveBeaconList.Count];
 			int j = -1;
 			foreach (var item in ActiveBeaconList) {
 				j++;
-				SortableActiveBeaconList [j] = item.Key;
+				sortable [j] = item.Key;
 			}
-			for (int i = 0; i < SortableActiveBeaconList.Length; i++) {
-				double p = ActiveBeaconList [SortableActiveBeaconList [i]];
-				for (int f = i + 1; f < SortableActiveBeaconList.Length; f++) {
-					var p2 = ActiveBeaconList[SortableActiveBeaconList[f]];
+			for (int i = 0; i < sortable.Length; i++) {
+				double p = ActiveBeaconList [sortable [i]];
+				for (int f = i + 1; f < sortable.Length; f++) {
+					var p2 = ActiveBeaconList[sortable[f]];
 					if (p > p2) {
-						var t = SortableActiveBeaconList[f];
-						SortableActiveBeaconList[f] = SortableActiveBeaconList[i];
-						SortableActiveBeaconList [i] = t;
+						var t = sortable[f];
+						sortable[f] = sortable[i];
+						sortable [i] = t;
 						p = p2;
 					}
 				}
 			}
+			SortableActiveBeaconList = sortable;
 		}
 		#endregion
     }

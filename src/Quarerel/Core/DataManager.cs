@@ -20,7 +20,7 @@ namespace Quarerel.Core
 
         /// <summary>
         /// Each access creates a new manager and each Connect opens a new connection; callers get
-        /// no shared connection.
+        /// no shared connection and close the one they open.
         /// </summary>
         public static DataManager Manager
         {
@@ -42,14 +42,15 @@ namespace Quarerel.Core
 
         public static void CreateTables()
         {
-            Manager.Connect.CreateTable<Booth>();
-            Manager.Connect.CreateTable<Room>();
-            Manager.Connect.CreateTable<Event>();
-            Manager.Connect.CreateTable<Quest>();
-            Manager.Connect.CreateTable<UserQuest>();
-            Manager.Connect.CreateTable<Info>();
-            Manager.Connect.CreateTable<Developer>();
-            Manager.Connect.CreateTable<Beacon>();
+            using var connection = Manager.Connect;
+            connection.CreateTable<Booth>();
+            connection.CreateTable<Room>();
+            connection.CreateTable<Event>();
+            connection.CreateTable<Quest>();
+            connection.CreateTable<UserQuest>();
+            connection.CreateTable<Info>();
+            connection.CreateTable<Developer>();
+            connection.CreateTable<Beacon>();
         }
 
         /// <summary>

@@ -86,17 +86,19 @@ namespace Quarerel.Core
 								ImageAsyncLoad (new Object (), new ImageLoadAsyncArgs (FullPath, url, filename));
 						} catch (Exception e) {
 							// A partial file is deleted on failure so File.Exists does not treat
-							// it as cached. The path stays marked as in progress, so later async
-							// calls for it start no new download.
+							// it as cached. The path is no longer in progress, so a later async
+							// call for it downloads it again.
+							Console.WriteLine (e);
 							if (File.Exists (FullPath))
 								File.Delete (FullPath);
+							ImageDictionaryAsync.setImage (FullPath, true);
 						}
 					}).Start ();
 				}
 				return FullPath;
 			} else {
 				// The synchronous path streams the response straight into the file.
-				using (var writer = File.OpenWrite (FullPath)) {
+				using (var writer = File.Create (FullPath)) {
 					var client = new RestClient (url);
 					RestRequest req = new RestRequest ();
 					req.ResponseWriter = responseStream => {
@@ -138,16 +140,21 @@ namespace Quarerel.Core
 			};
 		}
 
+		// Downloads mark their paths from their own threads, so every access takes the lock.
 		public static void setImage(string path, bool status = false){
-			if(!Images.ContainsKey(path))
-				Images.Add(path,status);
+			lock (Images) {
+				if(!Images.ContainsKey(path))
+					Images.Add(path,status);
 
-			Images[path] = status;
+				Images[path] = status;
+			}
 		}
 		public static bool checkStatus(string path){
-			if(Images.ContainsKey(path))
-				return Images[path];
-			return true;
+			lock (Images) {
+				if(Images.ContainsKey(path))
+					return Images[path];
+				return true;
+			}
 		}
 	}
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quarerel.Core.Data;
 using RestSharp;
 using System.Timers;
+using System.Runtime.CompilerServices;
 using Quarerel.Core;
 
 namespace Quarerel.Core
@@ -45,6 +46,10 @@ namespace Quarerel.Core
                 SetCurrentData(BeaconActivity.GetBeaconEventArgs());
         }
 
+        /// <summary>
+        /// The timer and the beacon events call in from their own threads, one at a time.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void SetCurrentData(BeaconEventArgs e)
         {
             // The same beacon is reported again only after a minute has passed; a different beacon

@@ -8,7 +8,8 @@ namespace Quarerel.Core
         {
             // Rows are matched by primary key, so saving a row whose id already exists overwrites
             // it.
-            DataManager.Manager.Connect.InsertOrReplace(this);
+            using var connection = DataManager.Manager.Connect;
+            connection.InsertOrReplace(this);
         }
     }
 }

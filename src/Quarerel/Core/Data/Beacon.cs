@@ -66,7 +66,8 @@ namespace Quarerel.Core.Data
         /// <returns></returns>
         public static List<Beacon> Load()
         {
-            var query = DataManager.Manager.Connect.Table<Beacon>();
+            using var connection = DataManager.Manager.Connect;
+            var query = connection.Table<Beacon>();
             List<Beacon> resList = new List<Beacon>();
 
             foreach (var item in query)

@@ -113,7 +113,8 @@ namespace Quarerel.Core.Data
         {
             // Rebuilds each [Ignore] list from its JSON column. Rows written through Save have
             // those columns filled.
-            var query = DataManager.Manager.Connect.Table<Booth>();
+            using var connection = DataManager.Manager.Connect;
+            var query = connection.Table<Booth>();
             List<Booth> resList = new List<Booth>();
 
             foreach (var item in query)

@@ -46,7 +46,8 @@ namespace Quarerel.Core.Data
         public static List<Developer> Load()
         {
             // Only plain columns are involved, so rows are returned as read.
-            var query = DataManager.Manager.Connect.Table<Developer>();
+            using var connection = DataManager.Manager.Connect;
+            var query = connection.Table<Developer>();
             List<Developer> resList = new List<Developer>();
 
             foreach (var item in query)

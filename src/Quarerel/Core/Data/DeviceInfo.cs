@@ -32,10 +32,11 @@ namespace Quarerel.Core.Data
 		/// record was created.
 		/// </summary>
 		public static DeviceInfo Check(string uuid, string DeviceInfo){
-			DataManager.Manager.Connect.CreateTable<DeviceInfo> ();
+			using var connection = DataManager.Manager.Connect;
+			connection.CreateTable<DeviceInfo> ();
 			FirstStart = false;
 			// проверяем наличие локальной директории i.e. инфы о устройстве
-			var parentTable = DataManager.Manager.Connect.Table<DeviceInfo> ().Where (p=>p.Uuid == uuid);
+			var parentTable = connection.Table<DeviceInfo> ().Where (p=>p.Uuid == uuid);
 			DeviceInfo currentDevice = null;
 			if(parentTable.Count()>0)
 				currentDevice = parentTable.First();

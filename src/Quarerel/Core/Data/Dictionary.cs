@@ -69,9 +69,9 @@ namespace Quarerel.Core.Data
                 // On first start the dictionary comes from a bundled asset file, so data exists
                 // before any server reply.
                 string json = string.Empty;
-                Stream input = Android.App.Application.Context.Assets.Open(path);
-                StreamReader sr = new StreamReader(input);
-                json = sr.ReadToEnd();
+                using (Stream input = Android.App.Application.Context.Assets.Open(path))
+                using (StreamReader sr = new StreamReader(input))
+                    json = sr.ReadToEnd();
 
                 if (!string.IsNullOrEmpty(json))
                 {
@@ -121,15 +121,14 @@ namespace Quarerel.Core.Data
 
 
             // A new handler is added on each call. It reloads completed items for every quest and
-            // raises QuestComplete for every finished quest, including ones that were already
-            // finished before.
+            // raises QuestComplete when the item's own quest is finished.
             BelvaviaApi.SessionEvents.QuestItemComplete += delegate(object sender, QuestEventArgs e)
             {
                 foreach (var quest in Data.Quests)
                 {
                     quest.CompletedQuest = UserQuest.Load(quest.Id);
 
-                    if (quest.Progress == quest.Items.Count)
+                    if (quest.Id == e.QuestId && quest.Progress == quest.Items.Count)
                     {
                         BelvaviaApi.SessionEvents.OnQuestComplete(new QuestCompleteEventArgs(quest.Id));
                     }
@@ -246,7 +245,8 @@ namespace Quarerel.Core.Data
         {
             if (!DeviceInfo.FirstStart)
             {
-                DataManager.Manager.Connect.DropTable<T>();
+                using var connection = DataManager.Manager.Connect;
+                connection.DropTable<T>();
             }
         }
 

@@ -52,7 +52,8 @@ namespace Quarerel.Core.Data
         /// <returns></returns>
         public static List<Event> Load()
         {
-            var query = DataManager.Manager.Connect.Table<Event>();
+            using var connection = DataManager.Manager.Connect;
+            var query = connection.Table<Event>();
             List<Event> resList = new List<Event>();
 
             foreach (var item in query)

@@ -82,7 +82,8 @@ namespace Quarerel.Core.Data
         /// <returns></returns>
         public static List<Info> Load()
         {
-            var query = DataManager.Manager.Connect.Table<Info>();
+            using var connection = DataManager.Manager.Connect;
+            var query = connection.Table<Info>();
             List<Info> resList = new List<Info>();
 
             foreach (var item in query)

@@ -55,7 +55,8 @@ namespace Quarerel.Core.Data
         /// <returns></returns>
         public static List<Quest> Load()
         {
-            var query = DataManager.Manager.Connect.Table<Quest>();
+            using var connection = DataManager.Manager.Connect;
+            var query = connection.Table<Quest>();
             List<Quest> resList = new List<Quest>();
 
             foreach (var item in query)
@@ -214,7 +215,8 @@ namespace Quarerel.Core.Data
         /// <returns></returns>
         public static List<UserQuest> Load(int questId) {
 
-            var query = DataManager.Manager.Connect.Table<UserQuest>().Where(p => p.QuestId == questId);
+            using var connection = DataManager.Manager.Connect;
+            var query = connection.Table<UserQuest>().Where(p => p.QuestId == questId);
             List<UserQuest> resList = new List<UserQuest>();
 
             foreach (var item in query)

@@ -61,7 +61,8 @@ namespace Quarerel.Core.Data
         /// <returns></returns>
         public static List<Room> Load()
         {
-            var query = DataManager.Manager.Connect.Table<Room>();
+            using var connection = DataManager.Manager.Connect;
+            var query = connection.Table<Room>();
             List<Room> resList = new List<Room>();
 
             foreach (var item in query)
