@@ -83,9 +83,13 @@ namespace Belvavia.Tests
         [Fact]
         public void BoothImagesDownloadOnceThenComeFromTheCache()
         {
-            using var backend = new Backend();
-            using var phone = new Phone(null, backend.Port);
+            int port = Run.FreePort();
+            using var phone = new Phone(null, port);
             phone.Do("item left_drawer 0");
+            Assert.Contains("0: ImageView booth_st.png 400x300", phone.Do("item Members 0"));
+            phone.Do("wait 1");
+            phone.Do("back");
+            using var backend = new Backend(null, port);
             Assert.Contains("0: ImageView booth_st.png 400x300", phone.Do("item Members 0"));
             string loaded = phone.Until("booth1b.png");
             Assert.Contains("0: ImageView booth1.png 640x480", loaded);
