@@ -1,5 +1,6 @@
 using System;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Belvavia.Tests
@@ -21,6 +22,13 @@ namespace Belvavia.Tests
             Assert.Matches("0: #member_list_item LinearLayout" + string.Format(Row, "direction2.png", "Космос рядом"), screen);
             Assert.Matches("1: #member_list_item LinearLayout" + string.Format(Row, "direction3.png", "Умный дом"), screen);
             Assert.Matches("2: #member_list_item LinearLayout\\s+#Booth_distance ImageView\\s+LinearLayout\\s+#Booth_Title TextView \"Роботы Севера\"", screen);
+
+            // A change heard while another screen is shown orders the members when they come back.
+            phone.Do("tap imageViewShowMenu");
+            phone.Do("item left_drawer 1");
+            HearChange(phone, (1, 1.5));
+            phone.Do("tap imageViewShowMenu");
+            Assert.Matches("1: #member_list_item LinearLayout" + string.Format(Row, "direction3.png", "Роботы Севера"), phone.Do("item left_drawer 0"));
         }
 
         [Fact]
@@ -31,6 +39,23 @@ namespace Belvavia.Tests
             phone.Do("tap Guide_Close");
             phone.Beacons((3, 20));
             Assert.Matches("0: LinearLayout" + string.Format(Row, "direction4.png", "Поймайте спутник"), phone.Until("direction4.png"));
+
+            phone.Do("tap imageViewShowMenu");
+            phone.Do("item left_drawer 0");
+            HearChange(phone, (1, 0.5));
+            phone.Do("tap imageViewShowMenu");
+            Assert.Matches("0: LinearLayout" + string.Format(Row, "direction2.png", "Найдите робота"), phone.Do("item left_drawer 3"));
+        }
+
+        /// <summary>
+        /// Sets the beacons in the air and lets time pass until the app's active beacons change.
+        /// </summary>
+        private static void HearChange(Phone phone, params (int Minor, double Accuracy)[] beacons)
+        {
+            int updates = Regex.Matches(phone.Output, "bg update all").Count;
+            phone.Beacons(beacons);
+            for (int i = 0; i < 30 && Regex.Matches(phone.Output, "bg update all").Count == updates; i++)
+                phone.Do("wait 0.5");
         }
 
         [Fact]

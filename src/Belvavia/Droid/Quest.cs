@@ -70,21 +70,21 @@ namespace Belvavia.Droid
                     StartActivity(uimapactivity);
                 });
                 // Beacon reordering is subscribed only if the list was not touched and the menu
-                // was closed when the view was created; OnDestroyView unsubscribes it.
+                // was closed when the view was created; it starts from the beacons active now, and
+                // OnDestroyView unsubscribes it.
                 if (Data.Touched == false) {
                 if (LeftMenuInit.menu.opened == false)
                 {
                     BeaconActivity.Events.ChangeActiveBeaconList += reorder = ((sender, e) =>
                     {
-                        // The work runs on the UI thread, where the list is drawn and read.
-                        Activity.RunOnUiThread(() =>
+                        // Any failure while reordering is swallowed, leaving the previous order.
+                        try
                         {
-                            // Any failure while reordering is swallowed, leaving the previous order.
-                            try
-                            {
-                            // Beacons are walked in reverse and each match is moved to the top, so the
-                            // first beacon in e.Beacons ends up first. Example: A, B, C is processed
-                            // as C, B, A, leaving A, B, C at the top.
+                        // Beacons are walked in reverse and each match is moved to the top, so the
+                        // first beacon in e.Beacons ends up first. Example: A, B, C is processed
+                        // as C, B, A, leaving A, B, C at the top. The list is changed on the UI
+                        // thread, where it is drawn and read.
+                        Activity.RunOnUiThread(() => {
                             var tmpLoc = e.Beacons.Reverse();
                             foreach (Beacon beacon in tmpLoc)
                             {
@@ -96,17 +96,18 @@ namespace Belvavia.Droid
                                 }
                                 else continue;
                             }
-                            // Rechecked when the event fires, since either state may have changed
-                            // since subscribing.
-                            if (Data.Touched == false && LeftMenuInit.menu.opened == false) {
-                                Activity.RunOnUiThread (() => {
-                                    (Quests.Adapter as QuestAdapter).NotifyDataSetChanged ();
-                                });
-                            }
-                            }
-                            catch { }
                         });
+				            // Rechecked when the event fires, since either state may have changed
+				            // since subscribing.
+				            if (Data.Touched == false && LeftMenuInit.menu.opened == false) {
+				                Activity.RunOnUiThread (() => {
+				                (Quests.Adapter as QuestAdapter).NotifyDataSetChanged ();
+				            });
+				                }
+                        }
+                        catch { }
                     });
+                    reorder(this, new BeaconsEventArgs(BeaconActivity.GetSortable()));
                 }
                 }
                 Quests.ItemClick += delegate(object sender, AdapterView.ItemClickEventArgs e)

@@ -45,24 +45,24 @@ namespace Belvavia.Droid
             Members.Adapter = new MembersListAdapter(Activity, Data.Booths);
 
             // The reorder handler is subscribed only if Data.Touched is false and the left menu is
-            // closed when the view is built. Both are checked again before each refresh.
-            // OnDestroyView unsubscribes it.
+            // closed when the view is built. Both are checked again before each refresh. It starts
+            // from the beacons active now, and OnDestroyView unsubscribes it.
             if (!Data.Touched && !LeftMenuInit.menu.opened)
             {
                 BeaconActivity.Events.ChangeActiveBeaconList += reorder = (sender, e) =>
                 {
-                    // The work runs on the UI thread, where the list is drawn and read.
-                    Activity.RunOnUiThread(() =>
+                    try
                     {
-                        try
+                        MembersListAdapter membersAdapter = Members.Adapter as MembersListAdapter;
+                        // Beacons are walked in reverse and each match is inserted at index 0. The
+                        // booth for the first beacon in e.Beacons therefore ends on top. The list
+                        // is changed on the UI thread, where it is drawn and read.
+                        Activity.RunOnUiThread(() =>
                         {
-                            MembersListAdapter membersAdapter = Members.Adapter as MembersListAdapter;
-                            // Beacons are walked in reverse and each match is inserted at index 0. The
-                            // booth for the first beacon in e.Beacons therefore ends on top.
                             foreach (var beacon in ((IEnumerable<Quarerel.Core.Data.Beacon>)e.Beacons).Reverse())
                             {
-                                // The first booth whose BeaconIds contain the beacon is moved. Beacons
-                                // with no booth leave the list unchanged.
+                                // The first booth whose BeaconIds contain the beacon is moved.
+                                // Beacons with no booth leave the list unchanged.
                                 Quarerel.Core.Data.Booth booth = membersAdapter.items.ToList().Find(b => b.BeaconIds.Contains(beacon.Id));
                                 if (booth != null)
                                 {
@@ -70,18 +70,19 @@ namespace Belvavia.Droid
                                     membersAdapter.items.Insert(0, booth);
                                 }
                             }
-                            if (!Data.Touched && !LeftMenuInit.menu.opened)
-                            {
-                                // Adapter notifications must run on the UI thread, and this event may
-                                // arrive from another thread.
-                                Activity.RunOnUiThread(() => membersAdapter.NotifyDataSetChanged());
-                            }
-                        }
-                        catch
+                        });
+                        if (!Data.Touched && !LeftMenuInit.menu.opened)
                         {
+                            // Adapter notifications must run on the UI thread, and this event may
+                            // arrive from another thread.
+                            Activity.RunOnUiThread(() => membersAdapter.NotifyDataSetChanged());
                         }
-                    });
+                    }
+                    catch
+                    {
+                    }
                 };
+                reorder(this, new BeaconsEventArgs(BeaconActivity.GetSortable()));
             }
 
             Members.ItemClick += (sender, e) =>
