@@ -16,7 +16,7 @@ namespace Belvavia.Droid
 
         public static void CreateFragments()
         {
-            MembersFragment = new Ssh1();
+            MembersFragment = new MembersFragment();
             MapFragment = new MapViewFragment();
             ActionsFragment = new ActionsFragment();
             AboutDevelopers = new About();

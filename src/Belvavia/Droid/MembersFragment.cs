@@ -28,11 +28,11 @@ namespace Belvavia.Droid
     /// <summary>
     /// Exhibitor list. When beacons are reported, booths linked to them move to the top.
     /// </summary>
-    class Ssh1 : Android.Support.V4.App.Fragment
+    class MembersFragment : Android.Support.V4.App.Fragment
     {
         private EventHandler<BeaconsEventArgs> reorder;
 
-        public Ssh1() { }
+        public MembersFragment() { }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
