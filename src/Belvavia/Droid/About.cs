@@ -35,10 +35,10 @@ namespace Belvavia.Droid
 
             View view = inflater.Inflate(Resource.Layout.About, container, false);
 
-            TextView phoneView = (TextView)view.FindViewById(Resource.Id.Description);
+            TextView descriptionView = (TextView)view.FindViewById(Resource.Id.Description);
+            descriptionView.Typeface = Types.SetCoreSansE55Medium();
+            TextView phoneView = (TextView)view.FindViewById(Resource.Id.Phone);
             phoneView.Typeface = Types.SetCoreSansE55Medium();
-            TextView phoneViewDef = (TextView)view.FindViewById(Resource.Id.Phone);
-            phoneViewDef.Typeface = Types.SetCoreSansE55Medium();
             TextView emailView = (TextView)view.FindViewById(Resource.Id.Email);
             emailView.Typeface = Types.SetCoreSansE55Medium();
             TextView siteView = (TextView)view.FindViewById(Resource.Id.Site);
@@ -47,16 +47,16 @@ namespace Belvavia.Droid
             // The click handlers below capture this object, so taps use the values read here.
             Developer currentDeveloper = Dictionary.GetCurrentDeveloper();
 
-            phoneView.SetTextKeepState(currentDeveloper.Description);
+            descriptionView.SetTextKeepState(currentDeveloper.Description);
             // Html.FromHtml only underlines the text so it reads as a link. The intents use the
             // raw values.
-            phoneViewDef.SetTextKeepState(Html.FromHtml("<u>" + @currentDeveloper.Phone + "</u>"));
-            phoneViewDef.SetTextColor(Color.Rgb(237, 95, 95));
-            emailView.SetTextKeepState(Html.FromHtml("<u>" + @currentDeveloper.Email + "</u>"));
+            phoneView.SetTextKeepState(Html.FromHtml("<u>" + currentDeveloper.Phone + "</u>"));
+            phoneView.SetTextColor(Color.Rgb(237, 95, 95));
+            emailView.SetTextKeepState(Html.FromHtml("<u>" + currentDeveloper.Email + "</u>"));
             emailView.SetTextColor(Color.Rgb(237, 95, 95));
-            siteView.SetTextKeepState(Html.FromHtml("<u>" + @currentDeveloper.Site + "</u>"));
+            siteView.SetTextKeepState(Html.FromHtml("<u>" + currentDeveloper.Site + "</u>"));
             siteView.SetTextColor(Color.Rgb(237, 95, 95));
-            phoneViewDef.Click += (sender, e) =>
+            phoneView.Click += (sender, e) =>
             {
                 // ActionDial opens the dialer with the number filled in and places no call, so no
                 // call permission is needed.

@@ -65,11 +65,11 @@ namespace Belvavia.Droid
                 dictionatyLayout.AddView(viewDictionaryRow);
             }
 
-            phoneView.SetTextKeepState(Html.FromHtml("<u>" + @BelvaviaInfo.Phone + "</u>"));
+            phoneView.SetTextKeepState(Html.FromHtml("<u>" + BelvaviaInfo.Phone + "</u>"));
             phoneView.SetTextColor(Color.Rgb(237, 95, 95));
-            emailView.SetTextKeepState(Html.FromHtml("<u>" + @BelvaviaInfo.Email + "</u>"));
+            emailView.SetTextKeepState(Html.FromHtml("<u>" + BelvaviaInfo.Email + "</u>"));
             emailView.SetTextColor(Color.Rgb(237, 95, 95));
-            siteView.SetTextKeepState(Html.FromHtml("<u>" + @BelvaviaInfo.Site + "</u>"));
+            siteView.SetTextKeepState(Html.FromHtml("<u>" + BelvaviaInfo.Site + "</u>"));
             siteView.SetTextColor(Color.Rgb(237, 95, 95));
 
             LinearLayout subjectLayout = (LinearLayout)view.FindViewById(Resource.Id.listlayout);
@@ -87,21 +87,21 @@ namespace Belvavia.Droid
             phoneView.Click += (sender, e) =>
             {
                 var intent = new Intent(Intent.ActionDial);
-                intent.SetData(Android.Net.Uri.Parse("tel:" + @BelvaviaInfo.Phone));
+                intent.SetData(Android.Net.Uri.Parse("tel:" + BelvaviaInfo.Phone));
                 StartActivity(intent);
             };
             emailView.Click += (sender, e) =>
             {
                 Intent mIntent = new Intent(Intent.ActionSend);
                 mIntent.SetType("text/plain");
-                mIntent.PutExtra(Intent.ExtraEmail, new string[] { @BelvaviaInfo.Email });
+                mIntent.PutExtra(Intent.ExtraEmail, new string[] { BelvaviaInfo.Email });
                 mIntent.PutExtra(Intent.ExtraSubject, "Subject");
                 mIntent.PutExtra(Intent.ExtraText, "Content");
                 StartActivity(Intent.CreateChooser(mIntent, "Send email..."));
             };
             siteView.Click += (sender, e) =>
             {
-                Intent browserIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(@BelvaviaInfo.Site));
+                Intent browserIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(BelvaviaInfo.Site));
                 StartActivity(browserIntent);
             };
             return view;
