@@ -14,17 +14,16 @@ namespace Belvavia.Droid
 	{
 		private Context context;
 		private List<Bitmap> listImages;
-		private Booth buffer;
+		private Booth booth;
 
         /// <summary>
-        /// position is a booth Id, not a list index; the booth is looked up once here and reused
-        /// for every row.
+        /// The booth is looked up once here and reused for every row.
         /// </summary>
-        public ImageAdapter(Context c, List<Bitmap> l, int position)
+        public ImageAdapter(Context c, List<Bitmap> l, int boothId)
 		{
             context = c;
             listImages = l;
-			this.buffer = Data.Booths.Find (x => x.Id == position);
+			this.booth = Data.Booths.Find (x => x.Id == boothId);
 		}
 
         public override int Count { get { return listImages.Count; } }
@@ -44,16 +43,16 @@ namespace Belvavia.Droid
 			ImageView image = new ImageView (context);
 
 			// A booth with no image URLs leaves the ImageView empty.
-			if (buffer.Images.Count != 0) {
+			if (booth.Images.Count != 0) {
 		        // When the image is not yet on disk, the placeholder bitmap is shown and the view
 		        // is swapped once the async load reports this row's URL.
-		        if (!Image.CheckImage (buffer.Images [position])) {
+		        if (!Image.CheckImage (booth.Images [position])) {
 					image.SetImageBitmap (listImages[position]);
 					// Views may only be touched on the UI thread, so the decoded bitmap is set
 					// through RunOnUiThread. The handler removes itself once its image has come.
 					EventHandler<ImageLoadAsyncArgs> loaded = null;
 					loaded = ((sender, e) => {
-						if (e.Url == buffer.Images[position]) {
+						if (e.Url == booth.Images[position]) {
 							Image.ImageAsyncLoad -= loaded;
 							(context as Activity).RunOnUiThread(()=>{
 
@@ -64,8 +63,8 @@ namespace Belvavia.Droid
 					Image.ImageAsyncLoad += loaded;
 				} else {
 					(context as Activity).RunOnUiThread(()=>{
-						if (buffer.Images.Count != 0)
-							image.SetImageBitmap (BitmapFactory.DecodeFile (Image.GetPath (buffer.Images[position])));
+						if (booth.Images.Count != 0)
+							image.SetImageBitmap (BitmapFactory.DecodeFile (Image.GetPath (booth.Images[position])));
 					});
 				}
 			}

@@ -49,25 +49,25 @@ namespace Belvavia.Droid
             };
 		    // Convert.ToInt32 gives 0 for a missing extra and throws on non-numeric text.
 		    int IDBooth = Convert.ToInt32(Intent.GetStringExtra("IDBooth"));
-		    Booth tmpbuf = Data.Booths.Find (x => x.Id == IDBooth);
+		    Booth booth = Data.Booths.Find (x => x.Id == IDBooth);
 		    // A missing or unparseable HeaderColor falls back to the default header colour.
 		    try{
-				color.SetBackgroundColor(Color.ParseColor(tmpbuf.HeaderColor));
+				color.SetBackgroundColor(Color.ParseColor(booth.HeaderColor));
 		        title.SetTextColor(Color.White);
 			}catch{
 				color.SetBackgroundColor(Color.ParseColor("#361e40"));
 				title.SetTextColor(Color.White);
 			}
-		    title.SetTextKeepState(tmpbuf.Title);
+		    title.SetTextKeepState(booth.Title);
 		    // One placeholder per image URL, or one if there are none, so the gallery has a slot
 		    // per photo; ImageAdapter swaps in the real pictures.
-		    if (tmpbuf.Images.Count() == 0)
+		    if (booth.Images.Count() == 0)
 		    {
 		        images.Add(BitmapFactory.DecodeResource(Resources, Resource.Drawable.booth_st));
 		    }
 		    else
 		    {
-		        for (int i = 0; i < tmpbuf.Images.Count(); i++)
+		        for (int i = 0; i < booth.Images.Count(); i++)
 		        {
 		            images.Add(BitmapFactory.DecodeResource(Resources, Resource.Drawable.booth_st));
 		        }
@@ -76,9 +76,9 @@ namespace Belvavia.Droid
 			// IDBooth is passed so the adapter finds the same booth and its image URLs.
 			list.Adapter = new ImageAdapter(this, images, IDBooth);
 			TextView location = this.FindViewById<TextView> (Resource.Id.booth_location);
-		    location.SetTextKeepState (tmpbuf.Location);
+		    location.SetTextKeepState (booth.Location);
 		    ListView infolist = this.FindViewById<ListView>(Resource.Id.InfoList);
-		    infolist.Adapter = new InfoListAdapter(this, tmpbuf.Info.ToList());
+		    infolist.Adapter = new InfoListAdapter(this, booth.Info.ToList());
 		}
 	}
 }

@@ -60,14 +60,14 @@ namespace Belvavia.Droid
                 // cleared before starting it so it does not reopen.
                 if (DeviceInfo.FirstStart && Data.status) {
                     
-                        Intent uimapactivity = new Intent(Activity, typeof(GuideForQuest));
+                        Intent intent = new Intent(Activity, typeof(GuideForQuest));
                     Data.status = false;
-                        StartActivity(uimapactivity);
+                        StartActivity(intent);
                 }
                 linearguide.Click += new EventHandler((sender, e) =>
                 {
-                    Intent uimapactivity = new Intent(Activity, typeof(GuideForQuest));
-                    StartActivity(uimapactivity);
+                    Intent intent = new Intent(Activity, typeof(GuideForQuest));
+                    StartActivity(intent);
                 });
                 // Beacon reordering is subscribed only if the list was not touched and the menu
                 // was closed when the view was created; it starts from the beacons active now, and
@@ -85,10 +85,9 @@ namespace Belvavia.Droid
                         // as C, B, A, leaving A, B, C at the top. The list is changed on the UI
                         // thread, where it is drawn and read.
                         Activity.RunOnUiThread(() => {
-                            var tmpLoc = e.Beacons.Reverse();
-                            foreach (Beacon beacon in tmpLoc)
+                            foreach (Beacon beacon in e.Beacons.Reverse())
                             {
-                                QuestItem tmpfind = (Quests.Adapter as QuestAdapter).items.ToList().Find(beaconid => beaconid.BeaconId == beacon.Id);
+                                QuestItem tmpfind = (Quests.Adapter as QuestAdapter).items.ToList().Find(questItem => questItem.BeaconId == beacon.Id);
                                 if (tmpfind != null)
                                 {
                                     (Quests.Adapter as QuestAdapter).items.Remove(tmpfind);
@@ -112,11 +111,11 @@ namespace Belvavia.Droid
                 }
                 Quests.ItemClick += delegate(object sender, AdapterView.ItemClickEventArgs e)
                 {
-					Intent uimapactivity = new Intent(Activity, typeof(QuestPerform));
+					Intent intent = new Intent(Activity, typeof(QuestPerform));
 					// The adapter holds the same Items list it was given, so after reordering, the
 					// click position still indexes the right item.
-					uimapactivity.PutExtra("IDQuest", Dictionary.GetCurrentQuest().Items[e.Position].Id.ToString());
-					StartActivity(uimapactivity);
+					intent.PutExtra("IDQuest", Dictionary.GetCurrentQuest().Items[e.Position].Id.ToString());
+					StartActivity(intent);
                 };
             }
             return view;
