@@ -36,13 +36,13 @@ namespace Belvavia.Droid
             View view = inflater.Inflate(Resource.Layout.About, container, false);
 
             TextView descriptionView = (TextView)view.FindViewById(Resource.Id.Description);
-            descriptionView.Typeface = Types.SetCoreSansE55Medium();
+            descriptionView.Typeface = Types.GetCoreSansE55Medium();
             TextView phoneView = (TextView)view.FindViewById(Resource.Id.Phone);
-            phoneView.Typeface = Types.SetCoreSansE55Medium();
+            phoneView.Typeface = Types.GetCoreSansE55Medium();
             TextView emailView = (TextView)view.FindViewById(Resource.Id.Email);
-            emailView.Typeface = Types.SetCoreSansE55Medium();
+            emailView.Typeface = Types.GetCoreSansE55Medium();
             TextView siteView = (TextView)view.FindViewById(Resource.Id.Site);
-            siteView.Typeface = Types.SetCoreSansE55Medium();
+            siteView.Typeface = Types.GetCoreSansE55Medium();
 
             // The click handlers below capture this object, so taps use the values read here.
             Developer currentDeveloper = Dictionary.GetCurrentDeveloper();

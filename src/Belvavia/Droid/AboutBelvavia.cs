@@ -40,13 +40,13 @@ namespace Belvavia.Droid
             Info BelvaviaInfo = Dictionary.GetCurrentInfo();
 
             TextView phoneView = (TextView)view.FindViewById(Resource.Id.Phone);
-            phoneView.Typeface = Types.SetCoreSansE55Medium();
+            phoneView.Typeface = Types.GetCoreSansE55Medium();
             TextView emailView = (TextView)view.FindViewById(Resource.Id.Email);
-            emailView.Typeface = Types.SetCoreSansE55Medium();
+            emailView.Typeface = Types.GetCoreSansE55Medium();
             TextView siteView = (TextView)view.FindViewById(Resource.Id.Site);
-            siteView.Typeface = Types.SetCoreSansE55Medium();    
+            siteView.Typeface = Types.GetCoreSansE55Medium();    
             TextView descriptionView = (TextView)view.FindViewById(Resource.Id.AboutText);
-            descriptionView.Typeface = Types.SetCoreSansE55Medium();
+            descriptionView.Typeface = Types.GetCoreSansE55Medium();
             descriptionView.SetTextKeepState(BelvaviaInfo.Description);
             LinearLayout dictionatyLayout = (LinearLayout)view.FindViewById(Resource.Id.dictionarylayout);
             // One row is added per entry, in list order. An empty list leaves the layout with no
@@ -57,9 +57,9 @@ namespace Belvavia.Droid
                 // AddView gives it the container's default params.
                 View viewDictionaryRow = inflater.Inflate(Resource.Layout.InfoDictionaryDataListRow, null);
                 TextView keyView = viewDictionaryRow.FindViewById<TextView>(Resource.Id.First);
-                keyView.Typeface = Types.SetCoreSansE55Medium();
+                keyView.Typeface = Types.GetCoreSansE55Medium();
                 TextView valueView = viewDictionaryRow.FindViewById<TextView>(Resource.Id.Second);
-                valueView.Typeface = Types.SetCoreSansE55Medium();
+                valueView.Typeface = Types.GetCoreSansE55Medium();
                 keyView.SetTextKeepState(content.Key);
                 valueView.SetTextKeepState(content.Value);
                 dictionatyLayout.AddView(viewDictionaryRow);
@@ -78,7 +78,7 @@ namespace Belvavia.Droid
             {
                 View viewSubjectRow = inflater.Inflate(Resource.Layout.InfoSubjectsDataListRow, null);
                 TextView subject = viewSubjectRow.FindViewById<TextView>(Resource.Id.Second);
-                subject.Typeface = Types.SetCoreSansE55Medium();
+                subject.Typeface = Types.GetCoreSansE55Medium();
                 subject.SetTextKeepState(content.Value);
                 subjectLayout.AddView(viewSubjectRow);
             }

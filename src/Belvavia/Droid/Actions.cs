@@ -129,9 +129,9 @@ namespace Belvavia.Droid
                 {
                     View viewRoom = inflater.Inflate(Resource.Layout.RoomRowView, container, false);
                     TextView textRoom = viewRoom.FindViewById<TextView>(Resource.Id.Name);
-                    textRoom.Typeface = Types.SetCoreSansE55Medium();
+                    textRoom.Typeface = Types.GetCoreSansE55Medium();
                     TextView addressRoom = viewRoom.FindViewById<TextView>(Resource.Id.Description);
-                    addressRoom.Typeface = Types.SetCoreSansE55Medium();
+                    addressRoom.Typeface = Types.GetCoreSansE55Medium();
                     textRoom.SetTextKeepState(room.Title);
                     addressRoom.SetTextKeepState(room.Address);
                     containerInLayout.AddView(viewRoom);
@@ -139,9 +139,9 @@ namespace Belvavia.Droid
                     {
                         View viewEvent = inflater.Inflate(Resource.Layout.EventRowView, container, false);
                         TextView textText = viewEvent.FindViewById<TextView>(Resource.Id.Name);
-                        textText.Typeface = Types.SetCoreSansE55Medium();
+                        textText.Typeface = Types.GetCoreSansE55Medium();
                         TextView timeEvent = viewEvent.FindViewById<TextView>(Resource.Id.Time);
-                        timeEvent.Typeface = Types.SetCoreSansE55Medium();
+                        timeEvent.Typeface = Types.GetCoreSansE55Medium();
                         ImageView nowICon = viewEvent.FindViewById<ImageView>(Resource.Id.IconNow);
                         // Invisible rather than Gone keeps the icon's space, so rows stay aligned
                         // whether or not an event is running.

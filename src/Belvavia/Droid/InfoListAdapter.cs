@@ -45,9 +45,9 @@ namespace Belvavia.Droid {
 
             TextView key = view.FindViewById<TextView>(Resource.Id.InfoListItem_Key);
             // Key and value use the same typeface from Types.
-            key.Typeface = Types.SetCoreSansE55Medium();
+            key.Typeface = Types.GetCoreSansE55Medium();
             TextView value = view.FindViewById<TextView>(Resource.Id.InfoListItem_Value);
-            value.Typeface = Types.SetCoreSansE55Medium();
+            value.Typeface = Types.GetCoreSansE55Medium();
             key.SetTextKeepState(c.Key);
             value.SetTextKeepState(c.Value);
             

@@ -38,9 +38,9 @@ namespace Belvavia.Droid
             ImageView image = view.FindViewById<ImageView>(Resource.Id.Booth_distance);
 
             title.SetTextKeepState(item.Title);
-            title.Typeface = Types.SetCoreSansE55Medium();
+            title.Typeface = Types.GetCoreSansE55Medium();
             location.SetTextKeepState(item.Location);
-            location.Typeface = Types.SetCoreSansE55Medium();
+            location.Typeface = Types.GetCoreSansE55Medium();
             // Distance icons are only set while the side menu is closed; otherwise the layout's
             // default icon stays.
             if (LeftMenuInit.menu.Opened == false)

@@ -48,7 +48,7 @@ namespace Belvavia.Droid
             ImageView image = view.FindViewById<ImageView>(Resource.Id.Booth_distance);
 
             title.SetTextKeepState(item.Title);
-            title.Typeface = Types.SetCoreSansE55Medium();
+            title.Typeface = Types.GetCoreSansE55Medium();
                 // If no booth has this Id, the null booth throws and the exception is swallowed,
                 // leaving the layout's location text.
                 try
@@ -59,7 +59,7 @@ namespace Belvavia.Droid
                 catch
                 { 
                 }
-            location.Typeface = Types.SetCoreSansE55Medium();
+            location.Typeface = Types.GetCoreSansE55Medium();
             // Same rule as the member list: the icon is only refreshed while the side menu is
             // closed.
             if (LeftMenuInit.menu.Opened == false)

@@ -15,7 +15,7 @@ namespace Belvavia.Droid
                 coreSansE55Medium = Typeface.Create("sans-serif-medium", TypefaceStyle.Normal);
         }
 
-        public static Typeface SetCoreSansE55Medium()
+        public static Typeface GetCoreSansE55Medium()
         {
             return coreSansE55Medium;
         }
