@@ -33,8 +33,7 @@ namespace Belvavia.Droid
 		{
 		    // The title is day then month with one space, e.g. Day 10 and Month "April" give "10
 		    // April".
-		    String format = String.Format(days[position].Day.ToString() + " " + days[position].Month);
-            return new Java.Lang.String(format);
+            return new Java.Lang.String(days[position].Day + " " + days[position].Month);
 		}
 	}
 }

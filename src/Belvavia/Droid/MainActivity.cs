@@ -438,9 +438,8 @@ namespace Belvavia.Droid
 
         private static Beacon GetBeaconByCLBeacon(IBeacon clBeacon)
         {
-            // The UUID is upper-cased to match stored beacons; Major and Minor are round-tripped
-            // through strings to get ints.
-            return Beacon.GetLocalBeacon(clBeacon.ProximityUuid.ToString().ToUpper(), Int32.Parse(clBeacon.Major.ToString()), Int32.Parse(clBeacon.Minor.ToString()),clBeacon.Accuracy);
+            // The UUID is upper-cased to match stored beacons.
+            return Beacon.GetLocalBeacon(clBeacon.ProximityUuid.ToUpper(), clBeacon.Major, clBeacon.Minor,clBeacon.Accuracy);
         }
 
         private static Beacon GetBeaconByCLBeaconRegion(Region clBeacon)

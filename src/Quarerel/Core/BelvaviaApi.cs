@@ -32,8 +32,7 @@ namespace Quarerel.Core {
 
 				if( error ) {
 					string message = "Error retrieving response.  Check inner details for more info.";
-					ApplicationException twitterException = new ApplicationException( message, response.ErrorException );
-					throw twitterException;
+					throw new ApplicationException( message, response.ErrorException );
 				}
 			}
 			return response.Data;
@@ -46,12 +45,12 @@ namespace Quarerel.Core {
         public static void SetCode(int questId, string Code)
         {
             var client = new RestClient { BaseUrl = new Uri(BaseUrl) };
-            var request = new RestRequest(Method.POST) { Resource = string.Format("/quest/set") };
+            var request = new RestRequest(Method.POST) { Resource = "/quest/set" };
             request.AddParameter("uuid", DataManager.MainInfo.Uuid);
             request.AddParameter("info", DataManager.MainInfo.Info);
             request.AddParameter("quest_id", questId);
             request.AddParameter("code", Code);
-            request.AddParameter("timestamp", Helper.DataTimeToTimestamp(DateTime.UtcNow));
+            request.AddParameter("timestamp", Helper.DateTimeToTimestamp(DateTime.UtcNow));
             request.Timeout = 5000;
             var response = client.Execute<StatResponse>(request);
 

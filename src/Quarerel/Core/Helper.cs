@@ -5,7 +5,7 @@ namespace Quarerel.Core
 {
     public static class Helper
     {
-        public static string DataTimeToTimestamp(DateTime _dateTime)
+        public static string DateTimeToTimestamp(DateTime _dateTime)
         {
 
             // Seconds since 1970-01-01, truncated; a UTC input of 1970-01-01 00:01:30.9 gives

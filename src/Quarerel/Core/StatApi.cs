@@ -73,7 +73,7 @@ namespace Quarerel.Core
             RestRequest req = new RestRequest(Method.POST);
             req.AddParameter("uuid", DataManager.MainInfo.Uuid);
             req.AddParameter("api_beacon_id", e.Beacon.Id);
-            req.AddParameter("unix_timestamp", Helper.DataTimeToTimestamp(LastSentTime));
+            req.AddParameter("unix_timestamp", Helper.DateTimeToTimestamp(LastSentTime));
             req.AddParameter("device_description", DataManager.MainInfo.Info);
             req.AddParameter("accuracy", e.Beacon.Accuracy);
             List<Neightbors> neig = new List<Neightbors>();

@@ -76,7 +76,7 @@ namespace Quarerel.Core.Data
                 if (!string.IsNullOrEmpty(json))
                 {
                     Data = new JsonDeserializer().Deserialize<Dictionary>(new MyResponse(json));
-                    checkUpadte(Data);
+                    checkUpdate(Data);
                     SaveAllData();
                     // On first start date must be given, or Value throws. It becomes the timestamp
                     // sent to the server, so only changes after it are fetched.
@@ -97,7 +97,7 @@ namespace Quarerel.Core.Data
             ////загрузка данных на сервере
             Data = Get(DataManager.MainInfo.CheckTime);
 
-            // A null result is treated as "nothing newer". With an empty object, checkUpadte falls
+            // A null result is treated as "nothing newer". With an empty object, checkUpdate falls
             // back to the local tables for every list.
             if (Data == null)
             {
@@ -105,7 +105,7 @@ namespace Quarerel.Core.Data
                 Data = new Dictionary();
             }
 
-            isUpdate = checkUpadte(Data);
+            isUpdate = checkUpdate(Data);
                 
             //сохраняем время обновления
             if (isUpdate)
@@ -167,7 +167,7 @@ namespace Quarerel.Core.Data
         /// whole. An empty or missing list is read back from the table into Data. Returns true if
         /// any list arrived.
         /// </summary>
-        private static bool checkUpadte(Dictionary data)
+        private static bool checkUpdate(Dictionary data)
         {
             var isUpdate = false;
 
@@ -257,9 +257,9 @@ namespace Quarerel.Core.Data
         /// <returns></returns>
         private static Dictionary Get(DateTime time)
         {
-            var request = new RestRequest(Method.GET) { Resource = String.Format("/v1/dictionary") };
+            var request = new RestRequest(Method.GET) { Resource = "/v1/dictionary" };
             // The server sends only data changed after this time.
-            request.AddParameter("timestamp", Helper.DataTimeToTimestamp(time));
+            request.AddParameter("timestamp", Helper.DateTimeToTimestamp(time));
             request.RequestFormat = DataFormat.Json;
             var result = BelvaviaApi.Execute<Dictionary>(request);
 
