@@ -22,31 +22,22 @@ namespace Belvavia.Droid
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            View view = null;
             Bitmap bitmap = null;
             base.OnCreateView(inflater, container, null);
             ScaleImageView image = new ScaleImageView(Activity, null);
-            BitmapFactory.Options Options = new BitmapFactory.Options();
+            BitmapFactory.Options options = new BitmapFactory.Options();
             // RGB_565 takes 2 bytes per pixel instead of 4, so a 2000x2000 map needs about 8 MB
             // instead of 16 MB. The cost is no alpha channel.
-            Options.InPreferredConfig = global::Android.Graphics.Bitmap.Config.Rgb565;
+            options.InPreferredConfig = Bitmap.Config.Rgb565;
 
-                Stream Strim = Activity.Assets.Open("Map/map.png");
-                bitmap = BitmapFactory.DecodeStream(Strim, null, Options);
-                Strim.Dispose();
+                Stream stream = Activity.Assets.Open("Map/map.png");
+                bitmap = BitmapFactory.DecodeStream(stream, null, options);
+                stream.Dispose();
 
                 image.SetImageBitmap(bitmap);
                 bitmap.Dispose();
 
-            view = image;
-
-            //Clean resources
-            {
-                 Strim.Close();
-                 Strim.Dispose();
-            }
-            
-            return view;
+            return image;
         }
     }
 }
