@@ -59,7 +59,7 @@ namespace Belvavia.Droid
                         // is changed on the UI thread, where it is drawn and read.
                         Activity.RunOnUiThread(() =>
                         {
-                            foreach (var beacon in ((IEnumerable<Quarerel.Core.Data.Beacon>)e.Beacons).Reverse())
+                            foreach (var beacon in e.Beacons.Reverse())
                             {
                                 // The first booth whose BeaconIds contain the beacon is moved.
                                 // Beacons with no booth leave the list unchanged.

@@ -76,7 +76,7 @@ namespace Belvavia.Droid
         private void CheckQuest(object sender, EventArgs e)
         {
             Go.Visibility = Android.Views.ViewStates.Invisible;
-            RunOnUiThread(() => (TimerLabel).Visibility = Android.Views.ViewStates.Visible);
+            RunOnUiThread(() => TimerLabel.Visibility = Android.Views.ViewStates.Visible);
             Tip.SetTextKeepState("Для завершения задания оставайтесь на месте");
 
             // Elapsed fires on a pool thread; UI changes go through RunOnUiThread.

@@ -16,10 +16,8 @@ namespace Belvavia.Droid
     /// </summary>
     public class RangeNotifier : Java.Lang.Object, IRangeNotifier
     {
-
-        // Fields
         public event EventHandler<RangeEventArgs> DidRangeBeaconsInRegionComplete;
-        // Methods
+
         public void DidRangeBeaconsInRegion(System.Collections.Generic.ICollection<RadiusNetworks.IBeaconAndroid.IBeacon> beacons, RadiusNetworks.IBeaconAndroid.Region region)
         {
             this.OnDidRangeBeaconsInRegion(beacons, region);
