@@ -57,9 +57,9 @@ namespace Quarerel.Core
         /// Order matters: device info first, then images, then the data dictionary, then beacons,
         /// which depend on loaded data.
         /// </summary>
-        public static void Init(string uuid, string initFilePath, string DeviceInfo, DateTime Date)
+        public static void Init(string uuid, string initFilePath, string info, DateTime Date)
         {
-            MainInfo = Quarerel.Core.Data.DeviceInfo.Check(uuid, DeviceInfo);
+            MainInfo = DeviceInfo.Check(uuid, info);
             Image.Init();
             Dictionary.Load(initFilePath, Date);
             BeaconActivity.Init();

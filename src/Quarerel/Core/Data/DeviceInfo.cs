@@ -31,7 +31,7 @@ namespace Quarerel.Core.Data
 		/// Loads the device record for uuid or creates it; FirstStart is true only when a new
 		/// record was created.
 		/// </summary>
-		public static DeviceInfo Check(string uuid, string DeviceInfo){
+		public static DeviceInfo Check(string uuid, string info){
 			using var connection = DataManager.Manager.Connect;
 			connection.CreateTable<DeviceInfo> ();
 			FirstStart = false;
@@ -42,7 +42,7 @@ namespace Quarerel.Core.Data
 				currentDevice = parentTable.First();
 			if (currentDevice == null) {
 				FirstStart = true;
-				currentDevice = new DeviceInfo () { Uuid = uuid, Info = DeviceInfo, Codes=new List<CodeObject>()};
+				currentDevice = new DeviceInfo () { Uuid = uuid, Info = info, Codes=new List<CodeObject>()};
 				currentDevice.Save ();
 			} else {
 				// Codes exist only in the JSON column, so they are rebuilt on every load.
